@@ -128,6 +128,8 @@ namespace Calbedex
         public Vector2 respawnPoint;
         public bool norespawn;
         public bool onPlatform;
+        public readonly int MOVING_NOTHING = 4, MOVING_LEFT = 1, MOVING_RIGHT = 2; // direction des monstres
+        public readonly int FACE_LEFT = 0, FACE_RIGHT = 1;                       // sens du regard
 
         //Constructeur
         public Gestion(ContentManager Content)
