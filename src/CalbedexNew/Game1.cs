@@ -378,7 +378,7 @@ namespace Calbedex
         protected override void Draw(GameTime gameTime)        
         {
             GraphicsDevice.Clear(Color.Black);
-            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             if (menu.onMenu)
             {
                 if (menu.menuType == 9) menu.drawLogoMenu(map, spriteBatch, viewportRect, font, jeu);
@@ -445,7 +445,7 @@ namespace Calbedex
                 sword.drawFireballsLights(spriteBatch, jeu, map.GetstartX(), map.GetstartY(), fireballs);
                 projectilesAction.drawProjectilesLights(spriteBatch, map.GetstartX(), map.GetstartY(), projectiles);
                 spriteBatch.End();
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
                 DrawGame2(); 
                 spriteBatch.End();
             }
