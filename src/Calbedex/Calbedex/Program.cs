@@ -8,6 +8,7 @@ namespace Calbedex
         {
             using (Game1 game = new Game1())
             {
+                StandInGamePad.Attach();
                 game.Run();
             }
         }
