@@ -1,0 +1,70 @@
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+namespace Calbedex.Tests
+{
+    public class PlayTests
+    {
+        [Fact]
+        public void AFireballBreaksABlockIntoParticlesThatSpreadThenVanishAfterTheirAge()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                run.Jeu.evolution = 5; // fireballs
+                run.PlacePlayer(23 * 32, 366);
+                Particles explosion = run.Field<Particles>("explosion");
+                Assert.Empty(explosion.particleList);
+                run.Press(StandInGamePad.X);
+                run.Until(() => Map.tile[11, 26] == 0, 30);
+                Assert.Equal(16, explosion.particleList.Count); // 8 for each block of column 26
+                Vector2 start = explosion.particleList[0].Position;
+                run.Frames(20);
+                Assert.True(Vector2.Distance(start, explosion.particleList[0].Position) > 10);
+                run.Frames(30); // 50 frames: 833 ms, under their 1000 ms
+                Assert.NotEmpty(explosion.particleList);
+                run.Until(() => explosion.particleList.Count == 0, 25);
+            });
+        }
+
+        [Fact]
+        public void TheCharacterStandsWhereItsTileWasAndTurnsToThePlayer()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                GameObject[] PNJ = run.Field<GameObject[]>("PNJ");
+                Assert.Equal(1, run.Jeu.nombrePNJ);
+                Assert.Equal(6 * 32, PNJ[0].x);
+                Assert.Equal(13 * 32, PNJ[0].y + PNJ[0].h);
+                Assert.True(PNJ[0].onGround);
+                Assert.Equal(run.Jeu.FACE_LEFT, PNJ[0].face);
+                run.Hold(StandInGamePad.Right, 50);
+                Assert.True(run.Player.x > PNJ[0].x + PNJ[0].w);
+                Assert.Equal(run.Jeu.FACE_RIGHT, PNJ[0].face);
+            });
+        }
+
+        [Fact]
+        public void TheWalkingMonsterTurnsAtTheWallAndAtTheLedgesEdge()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                run.PlacePlayer(72 * 32 + 16, 366);
+                GameObject[] enemies = run.Field<GameObject[]>("enemies");
+                run.Until(() => enemies.Take(run.Jeu.nombreMonstres).Any(m => m.type == 1));
+                GameObject walker = enemies.First(m => m.type == 1);
+                Gestion jeu = run.Jeu;
+                run.Until(() => walker.direction == jeu.MOVING_RIGHT);
+                run.Until(() => walker.direction == jeu.MOVING_LEFT, 200);
+                Assert.InRange(walker.x, 80 * 32 - walker.w - 5, 80 * 32 - walker.w); // the wall at column 80
+                Assert.Equal(jeu.FACE_LEFT, walker.face);
+                run.Until(() => walker.direction == jeu.MOVING_RIGHT, 200);
+                Assert.InRange(walker.x, 74 * 32 - 4, 74 * 32 + 4); // the ledge ends left of column 74
+                Assert.Equal(jeu.FACE_RIGHT, walker.face);
+            });
+        }
+    }
+}
