@@ -125,7 +125,8 @@ namespace Calbedex.Tests
                     run.Until(() => jeu.boss_life < life, 2);
                 }
                 Assert.Equal(0, jeu.boss_life);
-                run.Until(() => jeu.boss_exists == 0, 200);
+                // its explosion counts down in Game1.Draw, which a busy machine skips to catch up on updates
+                run.Until(() => jeu.boss_exists == 0, 1000);
                 Assert.True(run.Player.alive);
             });
         }
