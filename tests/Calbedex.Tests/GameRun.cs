@@ -150,14 +150,13 @@ namespace Calbedex.Tests
             }
         }
 
-        // from level 1's right end, right into level 2, and through its scene
+        // from level 1's right end, right into level 2, where its scene begins
         public void ToLevel2()
         {
             PlacePlayer(97 * 32, 366);
             StandInGamePad.Held[StandInGamePad.Right] = true;
             Until(() => Jeu.Level == 2);
             StandInGamePad.Held[StandInGamePad.Right] = false;
-            Skip();
         }
 
         public void PlacePlayer(float x, float y)

@@ -71,6 +71,7 @@ namespace Calbedex.Tests
             {
                 run.StartLevel1();
                 run.ToLevel2();
+                run.Skip();
                 Assert.Equal(15, run.Jeu.respawnPoint.X); // arrived at x 5
                 StandInGamePad.Held[StandInGamePad.Left] = true;
                 run.Until(() => run.Jeu.Level == 1);
@@ -85,10 +86,7 @@ namespace Calbedex.Tests
             GameRun.Play(run =>
             {
                 run.StartLevel1();
-                run.PlacePlayer(97 * 32, 366);
-                StandInGamePad.Held[StandInGamePad.Right] = true;
-                run.Until(() => run.Jeu.Level == 2);
-                StandInGamePad.Held[StandInGamePad.Right] = false;
+                run.ToLevel2();
                 GameObject[] PNJ = run.Field<GameObject[]>("PNJ");
                 run.Until(() => run.Jeu.onScript && run.Jeu.nombrePNJ == 1);
                 Assert.Equal(4, PNJ[0].type);
@@ -110,6 +108,7 @@ namespace Calbedex.Tests
             {
                 run.StartLevel1();
                 run.ToLevel2();
+                run.Skip();
                 Gestion jeu = run.Jeu;
                 GameObject[] boss = run.Field<GameObject[]>("boss");
                 Assert.Equal(1, jeu.boss_exists);
@@ -138,6 +137,7 @@ namespace Calbedex.Tests
             {
                 run.StartLevel1();
                 run.ToLevel2();
+                run.Skip();
                 run.PlacePlayer(36 * 32 + 4, 366);
                 run.Press(StandInGamePad.Up);
                 run.Until(() => run.Jeu.Level == 3);
