@@ -66,5 +66,24 @@ namespace Calbedex.Tests
                 Assert.Equal(jeu.FACE_RIGHT, walker.face);
             });
         }
+
+        [Fact]
+        public void TheShooterOfLevel1ShootsAShotThatFliesToThePlayerAndHurts()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                run.PlacePlayer(84 * 32, 366);
+                Projectiles shots = run.Field<Projectiles>("projectilesAction");
+                Projectiles[] shot = run.Field<Projectiles[]>("projectiles");
+                run.Until(() => shots.nombreBullets > 0, 120);
+                int x = shot[0].x;
+                run.Frames(3);
+                Assert.Equal(1, shots.nombreBullets);
+                Assert.True(shot[0].x < x, "the shot flies left, to the player");
+                run.Until(() => run.Jeu.coeurs < 3, 60);
+                Assert.Equal(0, shots.nombreBullets);
+            });
+        }
     }
 }
