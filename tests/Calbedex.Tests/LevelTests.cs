@@ -131,6 +131,38 @@ namespace Calbedex.Tests
         }
 
         [Fact]
+        public void InLevel2TheItems52To55GiveFireballsThatBreakTheBlockBeforeTheDoor()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                run.PlacePlayer(20 * 32, 366);
+                StandInGamePad.Held[StandInGamePad.Right] = true;
+                run.Until(() => run.Jeu.evolution == 1); // item 51
+                StandInGamePad.Held[StandInGamePad.Right] = false;
+                run.Skip();
+                run.ToLevel2();
+                run.Skip();
+                run.PlacePlayer(27 * 32, 366);
+                foreach (int dialogue in new[] { 24, 33, 54 }) // the scenes of items 52, 53 and 55
+                {
+                    StandInGamePad.Held[StandInGamePad.Right] = true;
+                    run.Until(() => run.Jeu.onDialog, 100);
+                    StandInGamePad.Held[StandInGamePad.Right] = false;
+                    Assert.Equal(dialogue, run.Jeu.dialogNumber);
+                    run.Skip();
+                }
+                Assert.Equal(5, run.Jeu.evolution);
+                run.Hold(StandInGamePad.Right, 40);
+                Assert.InRange(run.Player.x, 34 * 32 - run.Player.w - 4, 34 * 32 - run.Player.w); // stopped by the block
+                Particles explosion = run.Field<Particles>("explosion");
+                run.Press(StandInGamePad.X);
+                run.Until(() => Map.tile[12, 34] == 0, 30);
+                Assert.NotEmpty(explosion.particleList);
+            });
+        }
+
+        [Fact]
         public void TheDoorOfLevel2LeadsToLevel3WhoseWagonRidesToTheEndScreens()
         {
             GameRun.Play(run =>
