@@ -2,7 +2,8 @@
 // that MonoGame loaded, so that GamePad.GetState sees a connected pad and Game1 reads it as it reads a pad.
 // Whenever SDL pumps its events, the pad takes its buttons from the game window's keyboard (arrow keys: D-pad;
 // A, B, X, Y keys: those buttons; Enter: Start) and from Held, which tests set. What GamePad.SetVibration
-// sends arrives in Rumble, which prints one line each time a rumble starts.
+// sends arrives in Rumble, which prints one line each time a rumble starts. Backspace unplugs the pad and
+// plugs it back in; that is done in an SDL event watch, as SDL reads the pad after its Update returns.
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
@@ -35,11 +36,19 @@ namespace Calbedex
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate IntPtr GetKeyboardState(IntPtr numkeys);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate void UpdateCallback(IntPtr userdata);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int RumbleCallback(IntPtr userdata, ushort low, ushort high);
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int EventWatch(IntPtr userdata, IntPtr sdlEvent);
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate void AddEventWatch(IntPtr filter, IntPtr userdata);
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int NumJoysticks();
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int DeviceFunction(int index);
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate void JoystickClose(IntPtr joystick);
 
         static readonly UpdateCallback update = Update;
         static readonly RumbleCallback rumble = Rumble;
+        static readonly EventWatch watch = Watch;
+        static IntPtr sdl;
         static SetVirtualButton setVirtualButton;
         static GetKeyboardState getKeyboardState;
+        static VirtualJoystickDesc desc;
         static IntPtr joystick;
         static bool rumbling;
 
@@ -51,12 +60,11 @@ namespace Calbedex
         // Attaches the pad; call it once the Game is constructed (MonoGame has then loaded and started SDL).
         public static void Attach()
         {
-            IntPtr sdl = (IntPtr)typeof(Game).Assembly.GetType("Sdl").GetField("NativeLibrary").GetValue(null);
+            sdl = (IntPtr)typeof(Game).Assembly.GetType("Sdl").GetField("NativeLibrary").GetValue(null);
             setVirtualButton = Function<SetVirtualButton>(sdl, "SDL_JoystickSetVirtualButton");
             getKeyboardState = Function<GetKeyboardState>(sdl, "SDL_GetKeyboardState");
             Function<InitSubSystem>(sdl, "SDL_InitSubSystem")(0x200 | 0x2000); // joystick, game controller
 
-            VirtualJoystickDesc desc = new VirtualJoystickDesc();
             desc.version = 1;
             desc.type = 1; // game controller
             desc.naxes = 6;
@@ -66,8 +74,33 @@ namespace Calbedex
             desc.name = Marshal.StringToHGlobalAnsi("Calbedex stand-in gamepad");
             desc.Update = Marshal.GetFunctionPointerForDelegate(update);
             desc.Rumble = Marshal.GetFunctionPointerForDelegate(rumble);
-            int index = Function<AttachVirtualEx>(sdl, "SDL_JoystickAttachVirtualEx")(ref desc);
-            joystick = Function<JoystickOpen>(sdl, "SDL_JoystickOpen")(index);
+            PlugInOrOut();
+            Function<AddEventWatch>(sdl, "SDL_AddEventWatch")(Marshal.GetFunctionPointerForDelegate(watch), IntPtr.Zero);
+        }
+
+        // Plugs the pad in, or unplugs it if it is in: GamePad.GetState then reports it not connected.
+        public static void PlugInOrOut()
+        {
+            if (joystick == IntPtr.Zero)
+            {
+                int index = Function<AttachVirtualEx>(sdl, "SDL_JoystickAttachVirtualEx")(ref desc);
+                joystick = Function<JoystickOpen>(sdl, "SDL_JoystickOpen")(index);
+                return;
+            }
+            DeviceFunction isVirtual = Function<DeviceFunction>(sdl, "SDL_JoystickIsVirtual");
+            for (int index = Function<NumJoysticks>(sdl, "SDL_NumJoysticks")() - 1; index >= 0; index--)
+                if (isVirtual(index) != 0)
+                    Function<DeviceFunction>(sdl, "SDL_JoystickDetachVirtual")(index);
+            Function<JoystickClose>(sdl, "SDL_JoystickClose")(joystick);
+            joystick = IntPtr.Zero;
+        }
+
+        // SDL_KEYDOWN of Backspace (scancode 42), not a repeat
+        static int Watch(IntPtr userdata, IntPtr sdlEvent)
+        {
+            if (Marshal.ReadInt32(sdlEvent) == 0x300 && Marshal.ReadByte(sdlEvent, 13) == 0 && Marshal.ReadInt32(sdlEvent, 16) == 42)
+                PlugInOrOut();
+            return 1;
         }
 
         static void Update(IntPtr userdata)

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Calbedex.Tests
@@ -46,6 +48,25 @@ namespace Calbedex.Tests
                 run.Press(StandInGamePad.Start);
                 Assert.True(run.Menu.onMenu);
                 Assert.Equal(4, run.Menu.menuType);
+            });
+        }
+
+        [Fact]
+        public void UnpluggingThePadPausesWithItsPictureAndPluggedBackAContinues()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                StandInGamePad.PlugInOrOut();
+                run.Until(() => run.Menu.onMenu, 10);
+                Assert.Equal(4, run.Menu.menuType);
+                Assert.False(GamePad.GetState(PlayerIndex.One).IsConnected);
+                Assert.Equal(new Color(64, 64, 64), run.Shot()[240 * 640 + 320]); // the disconnected picture
+                StandInGamePad.PlugInOrOut();
+                run.Until(() => !run.Field<bool>("gamePadDisconnected"), 10);
+                run.Frames(16);
+                run.Press(StandInGamePad.A);
+                Assert.False(run.Menu.onMenu);
             });
         }
 
