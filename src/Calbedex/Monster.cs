@@ -399,6 +399,9 @@ namespace Calbedex
                         monster[i].h = monster[jeu.nombreMonstres - 1].h;
                         monster[i].timer = monster[jeu.nombreMonstres - 1].timer;
                         monster[i].onGround = monster[jeu.nombreMonstres - 1].onGround;
+                        monster[i].PV = monster[jeu.nombreMonstres - 1].PV;
+                        monster[i].projectileTimer = monster[jeu.nombreMonstres - 1].projectileTimer;
+                        monster[i].velocity = monster[jeu.nombreMonstres - 1].velocity;
                         changeAnimation(monster[i], jeu);
                         jeu.nombreMonstres--;
                     }

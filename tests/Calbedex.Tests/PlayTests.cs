@@ -68,6 +68,29 @@ namespace Calbedex.Tests
         }
 
         [Fact]
+        public void AMonsterMovedIntoAKilledOnesPlaceStillTakesTwoFireballs()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                run.Jeu.evolution = 5; // fireballs
+                run.PlacePlayer(44 * 32, 366);
+                GameObject[] enemies = run.Field<GameObject[]>("enemies");
+                Sword sword = run.Field<Sword>("sword");
+                Monster.initMonster(run.Jeu, enemies, run.Game.Content, 0, 47 * 32, 12 * 32, 1);
+                Monster.initMonster(run.Jeu, enemies, run.Game.Content, 1, 49 * 32, 12 * 32, 5); // PV 2
+                run.Press(StandInGamePad.X);
+                run.Until(() => run.Jeu.nombreMonstres == 1, 30); // the first dies, the last takes its place
+                Assert.Equal(5, enemies[0].type);
+                run.Until(() => sword.nombreFireballs == 0, 30);
+                run.Press(StandInGamePad.X);
+                run.Until(() => sword.nombreFireballs == 0, 30);
+                Assert.Equal(1, run.Jeu.nombreMonstres);
+                Assert.Equal(1, enemies[0].PV);
+            });
+        }
+
+        [Fact]
         public void TheShooterOfLevel1ShootsAShotThatFliesToThePlayerAndHurts()
         {
             GameRun.Play(run =>
