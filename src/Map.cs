@@ -11,7 +11,6 @@ namespace Calbedex
     class Map
     {
         public const int maxTiles = 100;
-        public const int TILE_WIDTH = Constantes.TileSize, TILE_HEIGHT = Constantes.TileSize;
         public static int[,] tile = new int[100, 150];
         public static int[,] tile2 = new int[100, 150];
         public static int[,] tile3 = new int[100, 150];

@@ -50,7 +50,7 @@ namespace Calbedex
                 changeAnimation(monster[i], jeu);
                 monster[i].timer = Environment.TickCount;
                 monster[i].beginx = monster[i].savex = monster[i].x = x;
-                monster[i].beginy = monster[i].savey = monster[i].y = (y - monster[i].h + Map.TILE_HEIGHT);
+                monster[i].beginy = monster[i].savey = monster[i].y = (y - monster[i].h + Constantes.TileSize);
                 jeu.nombreMonstres++;
             }
         }
@@ -278,7 +278,7 @@ namespace Calbedex
                             monster[i].PV--;
                             if (monster[i].PV <= 0)
                             {
-                                explosion.AddExplosion(monster[i].x, monster[i].y, Map.TILE_WIDTH/4, 30, 1000, gameTime);
+                                explosion.AddExplosion(monster[i].x, monster[i].y, 8, 30, 1000, gameTime);
                                 monster[i].thinkTime = 1;
                                 if (jeu.son == 1)
                                     jeu.destroy_sound.Play();
@@ -303,7 +303,7 @@ namespace Calbedex
                             if (jeu.son == 1)
                                 jeu.hurt_sound.Play();
                             if (jeu.vibrations)
-                                jeu.AddVibrations(Map.TILE_WIDTH / 6, 20);
+                                jeu.AddVibrations(5, 20);
                             jeu.bonusTime = Environment.TickCount;
                             if (jeu.coeurs <= 0)
                             {
@@ -328,7 +328,7 @@ namespace Calbedex
                         if (jeu.son == 1)
                             jeu.hurt_sound.Play();
                         if (jeu.vibrations)
-                                jeu.AddVibrations(Map.TILE_WIDTH / 6, 20);
+                                jeu.AddVibrations(5, 20);
                         jeu.bonusTime = Environment.TickCount;
                         if (jeu.coeurs <= 0)
                         {
@@ -342,14 +342,14 @@ namespace Calbedex
                     monster[i].PV--;
                     if (monster[i].PV <= 0)
                     {
-                        explosion.AddExplosion(monster[i].x, monster[i].y, Map.TILE_WIDTH/4, 30, 1000, gameTime);
+                        explosion.AddExplosion(monster[i].x, monster[i].y, 8, 30, 1000, gameTime);
                         monster[i].thinkTime = 1;
                         jeu.score_monstres++;
                     }
                     if (jeu.son == 1)
                         jeu.destroy_sound.Play();
                     if (jeu.vibrations)
-                                jeu.AddVibrations(Map.TILE_WIDTH / 6, 20);
+                                jeu.AddVibrations(5, 20);
                 }
                 else if (collide2(player, monster[i]) == 2 && (monster[i].type == 3 || monster[i].type == 4 || monster[i].type == 5))
                 {
@@ -361,7 +361,7 @@ namespace Calbedex
                         if (jeu.son == 1)
                             jeu.hurt_sound.Play();
                         if (jeu.vibrations)
-                            jeu.AddVibrations(Map.TILE_WIDTH / 6, 20);
+                            jeu.AddVibrations(5, 20);
                         jeu.bonusTime = Environment.TickCount;
                         if (jeu.coeurs <= 0)
                         {
@@ -373,9 +373,9 @@ namespace Calbedex
                 if (monster[i].type != 3)
                     if (monsterOnScreen(monster[i], map.GetstartX(), map.GetstartY()) == 0)
                     {
-                        int column = (int)(monster[i].beginy / Map.TILE_HEIGHT);
-                        int line = (int)(monster[i].beginx / Map.TILE_WIDTH);
-                        map.TransformMonsterIntoTile(line, column, monster[i].type);
+                        int line = (int)(monster[i].beginy / Constantes.TileSize);
+                        int column = (int)(monster[i].beginx / Constantes.TileSize);
+                        map.TransformMonsterIntoTile(column, line, monster[i].type);
                         monster[i].thinkTime = 1;
                     }
                 if (monster[i].thinkTime > 0)

@@ -18,7 +18,7 @@ namespace Calbedex
                 PNJ[i].numberOfFrames = jeu.PNJSprites[type].Width / PNJ[i].w;
                 PNJ[i].currentFrame = 0;
                 PNJ[i].beginx = PNJ[i].x = x;
-                PNJ[i].beginy = PNJ[i].y = (y - PNJ[i].h + Map.TILE_HEIGHT);
+                PNJ[i].beginy = PNJ[i].y = (y - PNJ[i].h + Constantes.TileSize);
                 jeu.nombrePNJ++;
             }
         }
