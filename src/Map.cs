@@ -194,7 +194,7 @@ namespace Calbedex
 
             for (x = 11; x < 161; x++)
             {
-                tile[y = 0, x - 11] = tilefile[y][x];
+                tile[0, x - 11] = tilefile[0][x];
             }
 
             for (y = 1; y < maxTiles; y++)
@@ -1374,11 +1374,11 @@ namespace Calbedex
         {
             int x, y;
             x = y = 0;
-            int yyy = MaxX / 32;
-            int xxx = MaxY / 32;
-            for (y=0; y < xxx; y++)
+            int xxx = MaxX / 32;
+            int yyy = MaxY / 32;
+            for (y=0; y < yyy; y++)
             {
-                for (x = 0; x < yyy; x++)
+                for (x = 0; x < xxx; x++)
                 {
                     if (tile[y, x] >= 76 && tile[y, x] <= 81)
                     {
@@ -1429,7 +1429,7 @@ namespace Calbedex
             if (warpingTo == 1) { player.x = 5; jeu.respawnPoint.X = (int)player.x + 10; jeu.respawnPoint.Y = (int)player.y; }
             else { if (warpingTo == 0) { player.x = MaxX - player.w - 5; jeu.respawnPoint.X = (int)player.x - 20; jeu.respawnPoint.Y = (int)player.y; } 
             else { if (warpingTo == 4) { player.x = player.beginx; player.y = player.beginy + 14; jeu.respawnPoint.X = (int)player.x; jeu.respawnPoint.Y = (int)player.y; } } }
-            for (int a = 0; 49>a; a++) { player.positionFollowers[a].X = player.x; player.positionFollowers[a].Y = player.y; }
+            for (int a = 0; a < 49; a++) { player.positionFollowers[a].X = player.x; player.positionFollowers[a].Y = player.y; }
 
             jeu.changeSong(Content);
             doScrolling(player);
@@ -1549,8 +1549,8 @@ namespace Calbedex
                 if (jeu.eclairTimer <= 0)
                 {
                     jeu.eclair = true;
-                    Random rondom = new Random();
-                    int hasard = rondom.Next(200);
+                    Random random = new Random();
+                    int hasard = random.Next(200);
                     jeu.eclairTimer = 300 + hasard;
                     if (jeu.son == 1) jeu.thunder_sound.Play();
                 }

@@ -96,9 +96,9 @@ namespace Calbedex
 
                 if (spikeballsOnScreen(spikeball[i]) == 0)
                 {
-                    int divX = (int)spikeball[i].beginY / 32;
-                    int divY = (int)spikeball[i].beginX / 32;
-                    map.TransformSpikeballIntoTile(divY, divX, spikeball[i].type);
+                    int divY = (int)spikeball[i].beginY / 32;
+                    int divX = (int)spikeball[i].beginX / 32;
+                    map.TransformSpikeballIntoTile(divX, divY, spikeball[i].type);
                     spikeball[i].x = spikeball[jeu.nombreSpikeballs].x;
                     spikeball[i].y = spikeball[jeu.nombreSpikeballs].y;
                     spikeball[i].beginX = spikeball[jeu.nombreSpikeballs].beginX;
