@@ -111,7 +111,7 @@ namespace Calbedex
             if (jeu.persoControlle == 1)
             {
                 Rectangle sourceRectangleWiwi = new Rectangle(player.currentFrame * 25, 0, 25, 40);
-                if (player.state == 0)
+                if (player.state == Constantes.STAND)
                 {
                     if (player.face == 0)
                         spriteBatch.Draw(animation.wiwiidle, new Vector2(player.positionFollowers[0].X - Map.startX, player.positionFollowers[0].Y + 10 - Map.startY), sourceRectangleWiwi, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
@@ -133,7 +133,7 @@ namespace Calbedex
             else if (jeu.persoControlle == 3)
             {
                 Rectangle sourceRectangleWell = new Rectangle(player.currentFrame * 40, 0, 40, 50);
-                if (player.state == 0)
+                if (player.state == Constantes.STAND)
                 {
                     if (player.face == 0)
                         spriteBatch.Draw(animation.idle, new Vector2(player.positionFollowers[0].X - Map.startX, player.positionFollowers[0].Y - 10 - Map.startY), sourceRectangleWell, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
@@ -157,7 +157,7 @@ namespace Calbedex
                 Rectangle sourceRectangleArwell = new Rectangle(player.currentFrame * 40, 0, 40, 50);
                 if (jeu.persoControlle == 1)
                 {
-                    if (player.state == 0)
+                    if (player.state == Constantes.STAND)
                     {
                         if (player.face == 0)
                             spriteBatch.Draw(animation.arwellidle, new Vector2(player.positionFollowers[8].X - Map.startX, player.positionFollowers[10].Y - Map.startY), sourceRectangleArwell, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
@@ -178,7 +178,7 @@ namespace Calbedex
                 }
                 else
                 {
-                    if (player.state == 0)
+                    if (player.state == Constantes.STAND)
                     {
                         if (player.face == 0)
                             spriteBatch.Draw(animation.arwellidle, new Vector2(player.positionFollowers[8].X - Map.startX, player.positionFollowers[10].Y - 10 - Map.startY), sourceRectangleArwell, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0);

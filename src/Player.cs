@@ -12,8 +12,7 @@ namespace Calbedex
         #region Updates
         public static void Update(GameObject player, Gestion jeu, Input input, Animations playerAnimations, Sword sword, ContentManager Content, Plateformes[] plateformes, Spikeballs[] spikeballs, Map map, Sword[] fireballs, Saw[] saws, FallingRocks[] rocks, Menu menu)
         {
-            const int PlayerSpriteHeight = 50;
-            player.h = PlayerSpriteHeight;
+            player.h = Constantes.HeroSpriteHeight;
             int i;
 
 
@@ -21,13 +20,13 @@ namespace Calbedex
             {
                 player.crache = false;
                 player.crachefini = false;
-                player.state = 0;
+                player.state = Constantes.STAND;
                 changeAnimation(playerAnimations.idle, player, 40);
             }
 
             if (jeu.superInvincible == 1)
             {
-                if (jeu.bonusTime + 11000 < Environment.TickCount)
+                if (jeu.bonusTime + Constantes.SUPERBONUS < Environment.TickCount)
                 {
                     jeu.invincible = 0;
                     jeu.superInvincible = 0;
@@ -36,7 +35,7 @@ namespace Calbedex
             else
                 if (jeu.invincible == 1)
                 {
-                    if (jeu.bonusTime + 3000 < Environment.TickCount)
+                    if (jeu.bonusTime + Constantes.BONUS < Environment.TickCount)
                     {
                         jeu.invincible = 0;
                     }
@@ -70,7 +69,7 @@ namespace Calbedex
 
                 if ((input.down && player.onGround) && (!input.right && !input.left))
                 {
-                    if (player.state != 2)
+                    if (player.state != Constantes.CROUCH)
                     {
                         player.state = Constantes.CROUCH;
                         player.velocity = 0;
@@ -481,7 +480,7 @@ namespace Calbedex
 
             player.velocity = 3;
             player.face = 1;
-            player.h = 50;
+            player.h = Constantes.HeroSpriteHeight;
 
             changeAnimation(playerAnimations.walk, player, 40);
 
@@ -559,12 +558,12 @@ namespace Calbedex
 
         public static void DoWiwi(GameObject player, Gestion jeu, Input input, Animations playerAnimations, Sword sword, ContentManager Content, Plateformes[] plateformes, Spikeballs[] spikeballs, Map map, Saw[] saws, FallingRocks[] rocks, Menu menu)
         {
-            player.h = 40;
+            player.h = Constantes.WiwiSpriteHeight;
             int i;
 
             if (jeu.superInvincible == 1)
             {
-                if (jeu.bonusTime + 11000 < Environment.TickCount)
+                if (jeu.bonusTime + Constantes.SUPERBONUS < Environment.TickCount)
                 {
                     jeu.invincible = 0;
                     jeu.superInvincible = 0;
@@ -573,7 +572,7 @@ namespace Calbedex
             else
                 if (jeu.invincible == 1)
                 {
-                    if (jeu.bonusTime + 3000 < Environment.TickCount)
+                    if (jeu.bonusTime + Constantes.BONUS < Environment.TickCount)
                     {
                         jeu.invincible = 0;
                     }
@@ -609,7 +608,7 @@ namespace Calbedex
 
                 if ((input.down && player.onGround) && (!input.right && !input.left))
                 {
-                    if (player.state != 2)
+                    if (player.state != Constantes.CROUCH)
                     {
                         player.state = Constantes.CROUCH;
                         changeAnimation(playerAnimations.wiwicrouch, player, 25);
@@ -619,7 +618,7 @@ namespace Calbedex
                 {
                     player.dirX -= player.velocity * jeu.speed;
 
-                    if (player.state != 1 && player.onGround)
+                    if (player.state != Constantes.WALK && player.onGround)
                     {
                         player.state = Constantes.WALK;
                         changeAnimation(playerAnimations.wiwiwalk, player, 25);
@@ -629,7 +628,7 @@ namespace Calbedex
                 {
                     player.dirX += player.velocity * jeu.speed;
 
-                    if (player.state != 1 && player.onGround)
+                    if (player.state != Constantes.WALK && player.onGround)
                     {
                         player.state = Constantes.WALK;
                         changeAnimation(playerAnimations.wiwiwalk, player, 25);
@@ -638,7 +637,7 @@ namespace Calbedex
                 else
                     if ((!input.left && !input.right && !input.down) && player.onGround)
                     {
-                        if (player.state != 0)
+                        if (player.state != Constantes.STAND)
                         {
                             player.state = Constantes.STAND;
                             changeAnimation(playerAnimations.wiwiidle, player, 25);
@@ -856,7 +855,7 @@ namespace Calbedex
 
             if (jeu.superInvincible == 1)
             {
-                if (jeu.bonusTime + 11000 < Environment.TickCount)
+                if (jeu.bonusTime + Constantes.SUPERBONUS < Environment.TickCount)
                 {
                     jeu.invincible = 0;
                     jeu.superInvincible = 0;
@@ -865,7 +864,7 @@ namespace Calbedex
             else
                 if (jeu.invincible == 1)
                 {
-                    if (jeu.bonusTime + 3000 < Environment.TickCount)
+                    if (jeu.bonusTime + Constantes.BONUS < Environment.TickCount)
                     {
                         jeu.invincible = 0;
                     }
