@@ -165,7 +165,7 @@ namespace Calbedex
                if (!menu.onMenu)
                 {
                     menu.onMenu = true;
-                    menu.menuType = 4;
+                    menu.menuType = Constantes.pauseMenu;
                 }
             }
            if (jeu.initializeStorageDevice)
@@ -217,45 +217,45 @@ namespace Calbedex
         if (menu.onMenu)
         {
             HandleInput(); 
-            if (menu.menuType == 9) doLogoMenu();
-            else if (menu.menuType == 1)
+            if (menu.menuType == Constantes.logoMenu) doLogoMenu();
+            else if (menu.menuType == Constantes.startMenu)
                 {
                     menu.doStartMenu(input, jeu, map, player, Content, sword, playerAnimations, controllingPlayer, lumiere, projectilesAction);
                     titleScreenUpdate(); 
                 }
-            else if (menu.menuType == 10)
+            else if (menu.menuType == Constantes.chooseDifficultyMenu)
                 {
                     menu.doChooseDifficultyMenu(input, jeu, map, player, Content, sword, playerAnimations, controllingPlayer, lumiere, projectilesAction);
                 }
-            else if (menu.menuType == 8)
+            else if (menu.menuType == Constantes.chooseLevelMenu)
                 {
                     menu.doChooseLevelMenu(input, jeu, map, player, Content, sword, playerAnimations, lumiere, projectilesAction);
                 }
-            else if (menu.menuType == 4)
+            else if (menu.menuType == Constantes.pauseMenu)
                 {
                     menu.doPauseMenu(input, jeu, map, player, Content);
                 }
-            else if (menu.menuType == 3)
+            else if (menu.menuType == Constantes.creditsMenu)
                 {
                     menu.doCreditsMenu(input, jeu, Content);
                 }
-            else if (menu.menuType == 2)
+            else if (menu.menuType == Constantes.optionsMenu)
                 {
                     menu.doOptionsMenu(input, jeu, Content);
                 }
-            else if (menu.menuType == 5)
+            else if (menu.menuType == Constantes.gameOverMenu)
                 {
                     menu.doGameOverMenu(input, jeu, Content, map, player, sword, playerAnimations, lumiere, projectilesAction);
                 }
-            else if (menu.menuType == 6)
+            else if (menu.menuType == Constantes.storyMenu)
                 {
                     menu.doStoryMenu(input, jeu, Content);
                 }
-            else if (menu.menuType == 7)
+            else if (menu.menuType == Constantes.endMenu)
                 {
                     menu.doEndMenu(input, jeu, Content);
                 }
-            else if (menu.menuType == 11)
+            else if (menu.menuType == Constantes.warningMenu)
                 {
                     menu.doWarningMenu(input, jeu, map, player, Content, sword, playerAnimations, controllingPlayer, lumiere, projectilesAction);
                 }
@@ -273,7 +273,7 @@ namespace Calbedex
             if (input.start && !menu.onMenu)
             {
                 menu.onMenu = true;
-                menu.menuType = 4;
+                menu.menuType = Constantes.pauseMenu;
                 menu.initialisation = false;
             }
             else
@@ -306,7 +306,7 @@ namespace Calbedex
                     else
                     {
                         menu.onMenu = true;
-                        menu.menuType = 5;
+                        menu.menuType = Constantes.gameOverMenu;
                     }
                 }
             }
@@ -340,8 +340,8 @@ namespace Calbedex
 
                     System.Diagnostics.Debug.WriteLine("PlayerIndex du Menu = " + controllingPlayer);
                     menu.menuTempo = 15;
-                    menu.menuType = 1;
-                    menu.previousMenuType = 9;
+                    menu.menuType = Constantes.startMenu;
+                    menu.previousMenuType = Constantes.logoMenu;
                     menu.initialisation = false;
                     menu.storyTimer = 800;
                     jeu.initializeStorageDevice = true;
@@ -357,8 +357,8 @@ namespace Calbedex
 
                         System.Diagnostics.Debug.WriteLine("PlayerIndex du Menu = " + controllingPlayer);
                         menu.menuTempo = 15;
-                        menu.menuType = 1;
-                        menu.previousMenuType = 9;
+                        menu.menuType = Constantes.startMenu;
+                        menu.previousMenuType = Constantes.logoMenu;
                         menu.initialisation = false;
                         menu.storyTimer = 800;
                         jeu.initializeStorageDevice = true;
@@ -381,46 +381,46 @@ namespace Calbedex
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             if (menu.onMenu)
             {
-                if (menu.menuType == 9) menu.drawLogoMenu(map, spriteBatch, viewportRect, font, jeu);
-                else if (menu.menuType == 1)
+                if (menu.menuType == Constantes.logoMenu) menu.drawLogoMenu(map, spriteBatch, viewportRect, font, jeu);
+                else if (menu.menuType == Constantes.startMenu)
                 {
                     menu.drawStartMenu(map, spriteBatch, viewportRect, Bigfont,jeu,controllingPlayer);
                 }
-                else if (menu.menuType == 10)
+                else if (menu.menuType == Constantes.chooseDifficultyMenu)
                 {
                     menu.drawChooseDifficultyMenu(map, spriteBatch, viewportRect, font, jeu, controllingPlayer);
                 }
-                else if (menu.menuType == 8)
+                else if (menu.menuType == Constantes.chooseLevelMenu)
                 {
                     menu.drawChooseLevelMenu(map, spriteBatch, viewportRect, font, jeu, scores);
                 }
-                else if (menu.menuType == 4)
+                else if (menu.menuType == Constantes.pauseMenu)
                 {
                     DrawGame(gameTime);
                     DrawGame2();
                     menu.drawPauseMenu(spriteBatch, viewportRect, Bigfont,jeu);
                 }
-                else if (menu.menuType == 3)
+                else if (menu.menuType == Constantes.creditsMenu)
                 {
                     menu.drawCreditsMenu(viewportRect,spriteBatch);
                 }
-                else if (menu.menuType == 2)
+                else if (menu.menuType == Constantes.optionsMenu)
                 {
                     menu.drawOptionsMenu(viewportRect, spriteBatch,jeu);
                 }
-                else if (menu.menuType == 5)
+                else if (menu.menuType == Constantes.gameOverMenu)
                 {
                     menu.drawGameOverMenu(viewportRect, spriteBatch,jeu,font);
                 }
-                else if (menu.menuType == 6) 
+                else if (menu.menuType == Constantes.storyMenu) 
                 {
                     menu.drawStory(viewportRect, spriteBatch,jeu);
                 }
-                else if (menu.menuType == 7) 
+                else if (menu.menuType == Constantes.endMenu) 
                 {
                     menu.drawEnd(viewportRect, spriteBatch, jeu);
                 }
-                else if (menu.menuType == 11)
+                else if (menu.menuType == Constantes.warningMenu)
                 {
                     menu.drawWarningMenu(spriteBatch, viewportRect, jeu,projectilesAction);
                 }
@@ -514,10 +514,10 @@ namespace Calbedex
                 if (!menu.onMenu)
                 {
                     menu.onMenu = true;
-                    menu.menuType = 4;
+                    menu.menuType = Constantes.pauseMenu;
                     gamePadDisconnected = true;
                 }
-                else if (menu.menuType != 9)
+                else if (menu.menuType != Constantes.logoMenu)
                 {
                     gamePadDisconnected = true;
                 }

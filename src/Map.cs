@@ -298,14 +298,14 @@ namespace Calbedex
                         if (tile[d, c] == 138)
                         {
                             menu.onMenu = true;
-                            menu.menuType = 7;
+                            menu.menuType = Constantes.endMenu;
                         }
                         else
                         {
                             if (tile[b, c] == 138)
                             {
                                 menu.onMenu = true;
-                                menu.menuType = 7;
+                                menu.menuType = Constantes.endMenu;
                             }
                         }
                         if ((tile[d, c] == 140) || (tile[b, c] == 140)) { Player.playerHurt(jeu, player, 1, -10, 2); if (jeu.son == 1) jeu.pics_sound.Play(); }
@@ -339,14 +339,14 @@ namespace Calbedex
                         if (tile[d, g] == 138)
                         {
                             menu.onMenu = true;
-                            menu.menuType = 7;
+                            menu.menuType = Constantes.endMenu;
                         }
                         else
                         {
                             if (tile[b, g] == 138)
                             {
                                 menu.onMenu = true;
-                                menu.menuType = 7;
+                                menu.menuType = Constantes.endMenu;
                             }
                         }
                         if ((tile[d, g] == 141) || (tile[b, g] == 141)) { Player.playerHurt(jeu, player, 1, 10, 2); if (jeu.son == 1) jeu.pics_sound.Play(); }
@@ -479,14 +479,14 @@ namespace Calbedex
                         if (tile[b, g] == 138)
                         {
                             menu.onMenu = true;
-                            menu.menuType = 7;
+                            menu.menuType = Constantes.endMenu;
                         }
                         else
                         {
                             if (tile[b, c] == 138)
                             {
                                 menu.onMenu = true;
-                                menu.menuType = 7;
+                                menu.menuType = Constantes.endMenu;
                             }
                         }
                         if ((tile[b, g] == 142) || (tile[b, c] == 142)) { Player.playerHurt(jeu, player, 1, -12, 1); if (jeu.son == 1) jeu.pics_sound.Play(); }
@@ -555,14 +555,14 @@ namespace Calbedex
                         if (tile[d, g] == 138)
                         {
                             menu.onMenu = true;
-                            menu.menuType = 7;
+                            menu.menuType = Constantes.endMenu;
                         }
                         else
                         {
                             if (tile[d, c] == 138)
                             {
                                 menu.onMenu = true;
-                                menu.menuType = 7;
+                                menu.menuType = Constantes.endMenu;
                             }
                         }
                         if ((tile[d, g] == 139) || (tile[d, c] == 139)) { Player.playerHurt(jeu, player, 1, 6, 1); if (jeu.son == 1) jeu.pics_sound.Play(); }

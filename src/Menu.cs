@@ -39,7 +39,7 @@ namespace Calbedex
         {
             menuTempo = 15;
             onMenu = true;
-            menuType = previousMenuType = 9;
+            menuType = previousMenuType = Constantes.logoMenu;
             choice = 1;
             storyScreen = 0;
             x = -640;
@@ -114,7 +114,7 @@ namespace Calbedex
                             jeu.difficulty = 1;
                             map.rechargeLevel(jeu, player, Content, lumiere, projectilesAction);
                             Player.reinitPlayer(Content, jeu, player, sword, playerAnimations, lumiere);
-                            previousMenuType = 1;
+                            previousMenuType = Constantes.startMenu;
                             onMenu = false;
                             jeu.respawnPoint.X = player.x;
                             jeu.respawnPoint.Y = player.y;
@@ -128,7 +128,7 @@ namespace Calbedex
                             menuTempo = 15;
                             map.rechargeLevel(jeu, player, Content, lumiere, projectilesAction);
                             Player.reinitPlayer(Content, jeu, player, sword, playerAnimations, lumiere);
-                            previousMenuType = 1;
+                            previousMenuType = Constantes.startMenu;
                             onMenu = false;
                             jeu.respawnPoint.X = player.x;
                             jeu.respawnPoint.Y = player.y;
@@ -147,8 +147,8 @@ namespace Calbedex
                             if (jeu.son == 1) jeu.click_sound.Play();
                             menuTempo = 15;
                             choice = 1;
-                            menuType = 11;
-                            previousMenuType = 1;
+                            menuType = Constantes.warningMenu;
+                            previousMenuType = Constantes.startMenu;
                             initialisation = false;
                             storyTimer = 800;
                         }
@@ -162,8 +162,8 @@ namespace Calbedex
                                 if (jeu.son == 1) jeu.click_sound.Play();        
                                 menuTempo = 15;
                                 choice = 1;
-                                menuType = 2;
-                                previousMenuType = 1;
+                                menuType = Constantes.optionsMenu;
+                                previousMenuType = Constantes.startMenu;
                                 initialisation = false;
                                 storyTimer = 800;
                             }
@@ -233,7 +233,7 @@ namespace Calbedex
                     if (Guide.IsTrialMode)
                     {
                         menuTempo = 15;
-                        previousMenuType = 1;
+                        previousMenuType = Constantes.startMenu;
 
                         initialisation = false;
                         storyTimer = 800;
@@ -242,8 +242,8 @@ namespace Calbedex
                     }
                     else
                     {
-                        menuType = 8;
-                        previousMenuType = 1;
+                        menuType = Constantes.chooseLevelMenu;
+                        previousMenuType = Constantes.startMenu;
                     }
                     initialisation = false;
                     storyTimer = 800;
@@ -253,8 +253,8 @@ namespace Calbedex
                     if (input.B)
                     {
                         menuTempo = 15;
-                        menuType = 1;
-                        previousMenuType = 10;
+                        menuType = Constantes.startMenu;
+                        previousMenuType = Constantes.chooseDifficultyMenu;
                         initialisation = false;
                         storyTimer = 800;
                     }
@@ -405,8 +405,8 @@ namespace Calbedex
                 {
                     if (jeu.son == 1) jeu.click_sound.Play();        
                     menuTempo = 15;
-                    menuType = 8;
-                    previousMenuType = 8;
+                    menuType = Constantes.chooseLevelMenu;
+                    previousMenuType = Constantes.chooseLevelMenu;
                     initialisation = false;
                     storyTimer = 800;
                     jeu.Level --;
@@ -418,8 +418,8 @@ namespace Calbedex
                     if (input.B)
                     {
                         menuTempo = 15;
-                        menuType = 1;
-                        previousMenuType = 8;
+                        menuType = Constantes.startMenu;
+                        previousMenuType = Constantes.chooseLevelMenu;
                         initialisation = false;
                         storyTimer = 800;
                     }
@@ -465,7 +465,7 @@ namespace Calbedex
                     {
                         if (jeu.son == 1) jeu.click_sound.Play();        
                         menuTempo = 15;
-                        previousMenuType = 4;
+                        previousMenuType = Constantes.pauseMenu;
                         choice = 1;
                         initialisation = false;
                         onMenu = false;
@@ -481,8 +481,8 @@ namespace Calbedex
                             if (jeu.son == 1) jeu.click_sound.Play();        
                             menuTempo = 15;
                             choice = 1;
-                            menuType = 2;
-                            previousMenuType = 4;
+                            menuType = Constantes.optionsMenu;
+                            previousMenuType = Constantes.pauseMenu;
                             initialisation = false;
                         }
                     }
@@ -495,8 +495,8 @@ namespace Calbedex
                                 if (jeu.son == 1) jeu.click_sound.Play();        
                                 menuTempo = 15;
                                 jeu.changeSong(Content);
-                                menuType = 1;
-                                previousMenuType = 4;
+                                menuType = Constantes.startMenu;
+                                previousMenuType = Constantes.pauseMenu;
                                 storyTimer = 800;
                                 choice = 1;
                                 jeu.GameLoadRequested = true;
@@ -569,7 +569,7 @@ namespace Calbedex
                 {
                     if (jeu.son == 1) jeu.click_sound.Play();        
                     menuTempo = 15;
-                    menuType = 2;
+                    menuType = Constantes.optionsMenu;
                     storyTimer = 800;
                     choice = 1;
                     initialisation = false;
@@ -658,7 +658,7 @@ namespace Calbedex
                 {
                     if (jeu.son == 1) jeu.click_sound.Play();        
                     menuTempo = 15;
-                    menuType = 3;
+                    menuType = Constantes.creditsMenu;
                     storyTimer = 800;
                     choice = 1;
                     initialisation = false;
@@ -713,8 +713,8 @@ namespace Calbedex
                         menuTempo = 15;
                         jeu.previousMusicNumber = jeu.musicNumber + 1;
                         jeu.changeSong(Content);
-                        menuType = 1;
-                        previousMenuType = 5;
+                        menuType = Constantes.startMenu;
+                        previousMenuType = Constantes.gameOverMenu;
                         player.alive = true;
                         storyTimer = 800;
                         choice = 1;
@@ -737,7 +737,7 @@ namespace Calbedex
                         jeu.changeSong(Content);
 
                         choice = 1;
-                        previousMenuType = 5;
+                        previousMenuType = Constantes.gameOverMenu;
                         onMenu = false;
                         initialisation = false;
                         storyTimer = 800;
@@ -789,8 +789,8 @@ namespace Calbedex
                         else
                         {
                             menuTempo = 15;
-                            menuType = 1;
-                            previousMenuType = 6;
+                            menuType = Constantes.startMenu;
+                            previousMenuType = Constantes.storyMenu;
                             storyTimer = 800;
                             storyScreen = 0;
                             x = -640;
@@ -815,8 +815,8 @@ namespace Calbedex
                         else
                         {
                             menuTempo = 15;
-                            menuType = 1;
-                            previousMenuType = 6;
+                            menuType = Constantes.startMenu;
+                            previousMenuType = Constantes.storyMenu;
                             storyTimer = 800;
                             storyScreen = 0;
                             x = -640;
@@ -836,8 +836,8 @@ namespace Calbedex
                 {
                     if (jeu.son == 1) jeu.click_sound.Play();        
                     menuTempo = 15;
-                    menuType = 1;
-                    previousMenuType = 6;
+                    menuType = Constantes.startMenu;
+                    previousMenuType = Constantes.storyMenu;
                     storyTimer = 800;
                     storyScreen = 0;
                     x = -640;
@@ -909,8 +909,8 @@ namespace Calbedex
                 {
                     if (jeu.son == 1) jeu.click_sound.Play();        
                     menuTempo = 15;
-                    menuType = 1;
-                    previousMenuType = 6;
+                    menuType = Constantes.startMenu;
+                    previousMenuType = Constantes.storyMenu;
                     jeu.GameLoadRequested = true;
                     jeu.changeSong(Content);
                     storyTimer = 800;
@@ -972,7 +972,7 @@ namespace Calbedex
                         map.rechargeLevel(jeu, player, Content, lumiere, projectilesAction);
                         Player.reinitPlayer(Content, jeu, player, sword, playerAnimations, lumiere);
                         jeu.GameSaveRequested = true;
-                        previousMenuType = 1;
+                        previousMenuType = Constantes.startMenu;
                         onMenu = false;
                         initialisation = false;
                         storyTimer = 800;
@@ -982,8 +982,8 @@ namespace Calbedex
                         if (jeu.son == 1) jeu.click_sound.Play();
                         menuTempo = 15;
                         choice = 1;
-                        menuType = 1;
-                        previousMenuType = 11;
+                        menuType = Constantes.startMenu;
+                        previousMenuType = Constantes.warningMenu;
                         initialisation = false;
                         storyTimer = 800;
                     }
@@ -995,8 +995,8 @@ namespace Calbedex
                         if (jeu.son == 1) jeu.click_sound.Play();
                         menuTempo = 15;
                         choice = 1;
-                        menuType = 1;
-                        previousMenuType = 11;
+                        menuType = Constantes.startMenu;
+                        previousMenuType = Constantes.warningMenu;
                         initialisation = false;
                         storyTimer = 800;
                     }
