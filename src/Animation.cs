@@ -108,7 +108,7 @@ namespace Calbedex
         #region DrawFollowers
         public static void DrawFollowers(SpriteBatch spriteBatch, GameObject player, bool isplayer, Gestion jeu, Animations animation)
         {
-            if (jeu.persoControlle == 1)
+            if (jeu.persoControlle == Constantes.Calbedex)
             {
                 Rectangle sourceRectangleWiwi = new Rectangle(player.currentFrame * 25, 0, 25, 40);
                 if (player.state == Constantes.STAND)
@@ -130,7 +130,7 @@ namespace Calbedex
                     }
                 }
             }
-            else if (jeu.persoControlle == 3)
+            else if (jeu.persoControlle == Constantes.Wiwi)
             {
                 Rectangle sourceRectangleWell = new Rectangle(player.currentFrame * 40, 0, 40, 50);
                 if (player.state == Constantes.STAND)
@@ -155,7 +155,7 @@ namespace Calbedex
             if (jeu.switchPersos == 2)
             {
                 Rectangle sourceRectangleArwell = new Rectangle(player.currentFrame * 40, 0, 40, 50);
-                if (jeu.persoControlle == 1)
+                if (jeu.persoControlle == Constantes.Calbedex)
                 {
                     if (player.state == Constantes.STAND)
                     {

@@ -31,15 +31,15 @@ namespace Calbedex
         public void DrawDialogBox(SpriteBatch spriteBatch, SpriteFont font, Gestion jeu)
         {
             spriteBatch.Draw(wall, new Vector2(80, 50), Color.White);
-            if (jeu.dialogHead == 1)
+            if (jeu.dialogHead == Constantes.Calbedex)
             spriteBatch.Draw(tete_Calbedex, new Vector2(100, 75), Color.White);
-            if (jeu.dialogHead == 2)
+            if (jeu.dialogHead == Constantes.Calbedex_etonne)
             spriteBatch.Draw(tete_Calbedex2, new Vector2(100, 75), Color.White);
-            if (jeu.dialogHead == 3)
+            if (jeu.dialogHead == Constantes.Wiwi)
             spriteBatch.Draw(tete_Wiwi, new Vector2(100, 75), Color.White);
-            if (jeu.dialogHead == 4)
+            if (jeu.dialogHead == Constantes.Prof)
             spriteBatch.Draw(tete_Prof, new Vector2(100, 75), Color.White);
-            if (jeu.dialogHead == 5)
+            if (jeu.dialogHead == Constantes.Arwell)
             spriteBatch.Draw(tete_Arwell, new Vector2(100, 75), Color.White);
             string s;
   

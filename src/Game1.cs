@@ -290,9 +290,9 @@ namespace Calbedex
                     if (input.exit) Exit();
 
                     if (jeu.switchPersos > 0 && jeu.switchPersos<=2) Player.DoFollowers(player, jeu, input, Content, plateformes);
-                    if (jeu.persoControlle == 1) Player.Update(player, jeu, input, playerAnimations, sword, Content, plateformes, spikeballs, map, fireballs, saws, rocks, menu);
-                    else if (jeu.persoControlle == 3) Player.DoWiwi(player, jeu, input, playerAnimations, sword, Content, plateformes, spikeballs, map, saws, rocks, menu);
-                    else if (jeu.persoControlle == 6) Player.DoWagon(player, jeu, input, playerAnimations, sword, Content, plateformes, spikeballs, map, saws, rocks, menu);
+                    if (jeu.persoControlle == Constantes.Calbedex) Player.Update(player, jeu, input, playerAnimations, sword, Content, plateformes, spikeballs, map, fireballs, saws, rocks, menu);
+                    else if (jeu.persoControlle == Constantes.Wiwi) Player.DoWiwi(player, jeu, input, playerAnimations, sword, Content, plateformes, spikeballs, map, saws, rocks, menu);
+                    else if (jeu.persoControlle == Constantes.Wagon) Player.DoWagon(player, jeu, input, playerAnimations, sword, Content, plateformes, spikeballs, map, saws, rocks, menu);
                     
                     sword.doSword(input, jeu, player, map, fireballs, stars, playerAnimations);
                 }
@@ -688,7 +688,7 @@ namespace Calbedex
                 jeu.evolution = 0;
                 jeu.clefs = 0;
                 jeu.scriptnumberMax = 0;
-                jeu.persoControlle = 1;
+                jeu.persoControlle = Constantes.Calbedex;
                 jeu.switchPersos = 0;
                 jeu.difficulty = 2;
                 container.Dispose();

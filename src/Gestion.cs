@@ -221,10 +221,10 @@ namespace Calbedex
             smallVibrations = 0;
             mode = 2;
             evolution = clefs = scriptnumber = scriptnumberMax = dialogNumber = 0;
-            dialogHead = 1;
+            dialogHead = Constantes.Calbedex;
             previousMusicNumber = 0;
 
-            persoControlle = 1;
+            persoControlle = Constantes.Calbedex;
             onScript = onDialog = drawDialog = activeDoors = closeDoors = eclair = drawWagon = false;
             eclairTimer = 200;
             switchPersos = 0;

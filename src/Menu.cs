@@ -109,7 +109,7 @@ namespace Calbedex
                             jeu.evolution = 0;
                             jeu.clefs = 0;
                             jeu.scriptnumberMax = 0;
-                            jeu.persoControlle = 1;
+                            jeu.persoControlle = Constantes.Calbedex;
                             jeu.switchPersos = 0;
                             jeu.difficulty = 1;
                             map.rechargeLevel(jeu, player, Content, lumiere, projectilesAction);
@@ -707,7 +707,7 @@ namespace Calbedex
             {
                 if (input.A)
                 {
-                    if (jeu.difficulty == 2 || jeu.boss_exists == 1 || jeu.norespawn || jeu.persoControlle == 6)
+                    if (jeu.difficulty == 2 || jeu.boss_exists == 1 || jeu.norespawn || jeu.persoControlle == Constantes.Wagon)
                     {
                         if (jeu.son == 1) jeu.click_sound.Play();        
                         menuTempo = 15;
@@ -750,13 +750,13 @@ namespace Calbedex
         public void drawGameOverMenu(Rectangle viewportRect, SpriteBatch spriteBatch, Gestion jeu, SpriteFont font)
         {
             spriteBatch.Draw(gameOverTexture, viewportRect, Color.White);
-            if (jeu.difficulty == 1 && jeu.boss_exists != 1 && jeu.persoControlle != 6) spriteBatch.DrawString(font, "Easy Mode: Press A to return to the last zone!", new Vector2(120, 403), Color.White);
+            if (jeu.difficulty == 1 && jeu.boss_exists != 1 && jeu.persoControlle != Constantes.Wagon) spriteBatch.DrawString(font, "Easy Mode: Press A to return to the last zone!", new Vector2(120, 403), Color.White);
             else
             {
                 if (jeu.boss_exists == 1 || jeu.norespawn) spriteBatch.DrawString(font, "Boss Fight: Press A to return to the title screen!", new Vector2(95, 403), Color.White);
                 else
                 {
-                    if (jeu.persoControlle == 6) spriteBatch.DrawString(font, "Wagon ride: Press A to return to the title screen!", new Vector2(95, 403), Color.White);
+                    if (jeu.persoControlle == Constantes.Wagon) spriteBatch.DrawString(font, "Wagon ride: Press A to return to the title screen!", new Vector2(95, 403), Color.White);
                     else spriteBatch.DrawString(font, "Normal Mode: Press A to return to the title screen!", new Vector2(75, 403), Color.White);
                 }
             }
@@ -966,7 +966,7 @@ namespace Calbedex
                         jeu.evolution = 0;
                         jeu.clefs = 0;
                         jeu.scriptnumberMax = 0;
-                        jeu.persoControlle = 1;
+                        jeu.persoControlle = Constantes.Calbedex;
                         jeu.switchPersos = 0;
                         jeu.difficulty = 2;
                         map.rechargeLevel(jeu, player, Content, lumiere, projectilesAction);

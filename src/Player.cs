@@ -178,14 +178,14 @@ namespace Calbedex
                 {
                     if (jeu.switchPersos >= 1)
                     {
-                        if (jeu.persoControlle == 1)
+                        if (jeu.persoControlle == Constantes.Calbedex)
                         {
-                            jeu.persoControlle = 3;
+                            jeu.persoControlle = Constantes.Wiwi;
                             player.y += 10;
                         }
                         else
                         {
-                            jeu.persoControlle = 1;
+                            jeu.persoControlle = Constantes.Calbedex;
                             player.y -= 10;
                         }
                     }
@@ -420,10 +420,10 @@ namespace Calbedex
 
         public static void playerDeath(GameObject player, Gestion jeu, Animations playerAnimations, Sword sword)
         {
-            if (jeu.persoControlle == 1)
+            if (jeu.persoControlle == Constantes.Calbedex)
                 changeAnimation(playerAnimations.death, player, 40);
             else
-                if (jeu.persoControlle == 3)
+                if (jeu.persoControlle == Constantes.Wiwi)
                     changeAnimation(playerAnimations.wiwideath, player, 25);
                 else
                     changeAnimation(playerAnimations.wagondeath, player, 80);
@@ -696,14 +696,14 @@ namespace Calbedex
                 {
                     if (jeu.switchPersos >= 1)
                     {
-                        if (jeu.persoControlle == 1)
+                        if (jeu.persoControlle == Constantes.Calbedex)
                         {
-                            jeu.persoControlle = 3;
+                            jeu.persoControlle = Constantes.Wiwi;
                             player.y += 10;
                         }
                         else
                         {
-                            jeu.persoControlle = 1;
+                            jeu.persoControlle = Constantes.Calbedex;
                             player.y -= 10;
                         }
                     }

@@ -102,13 +102,13 @@ namespace Calbedex
                         jeu.hello_sound.Play();
                     jeu.onDialog = true;
                     jeu.dialogNumber = 1;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 4)
                 {
                     jeu.onDialog = true;
                     jeu.dialogNumber = 2;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 5)
                 {
@@ -127,13 +127,13 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 1;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 1)
                 {
                     jeu.onDialog = true;
                     jeu.dialogNumber = 2;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 2)
                 {
@@ -155,13 +155,13 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 3;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 1)
             {
                 jeu.onDialog = true;
                 jeu.dialogNumber = 4;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 2)
             {
@@ -182,7 +182,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 5;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 1)
             {
@@ -208,7 +208,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 6;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 31)
             {
@@ -246,7 +246,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 7;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 17)
             {
@@ -272,7 +272,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 8;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 11)
             {
@@ -293,7 +293,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 9;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 1)
             {
@@ -331,7 +331,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 11;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 12)
             {
@@ -423,7 +423,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 10;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 12)
             {
@@ -457,7 +457,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 12;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 61)
                 {
@@ -481,7 +481,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 13;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 2)
                 {
@@ -509,7 +509,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 14;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 41)
             {
@@ -543,7 +543,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 15;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 61)
             {
@@ -552,7 +552,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 16;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 62)
             {
@@ -565,7 +565,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 17;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 63)
             {
@@ -647,14 +647,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 18;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 302)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 19;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 303)
             {
@@ -663,14 +663,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 20;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 304)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 21;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 305)
             {
@@ -678,7 +678,7 @@ namespace Calbedex
                 jeu.drawDialog = false;
                 jeu.onScript = false;
                 scriptEtape = 0;
-                jeu.persoControlle = 3; player.x = 23 * 32; player.y = 43 * 32;
+                jeu.persoControlle = Constantes.Wiwi; player.x = 23 * 32; player.y = 43 * 32;
                 jeu.nombrePNJ = 0;
                 Map.AddTile(17, 43, 1, 188);
                 Map.AddTile(8, 14, 1, 124); Map.AddTile(9, 14, 1, 124); Map.AddTile(10, 14, 1, 124); Map.AddTile(11, 14, 1, 124); Map.AddTile(12, 14, 1, 124);
@@ -721,7 +721,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 23;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 12)
             {
@@ -756,7 +756,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 25;
-                    jeu.dialogHead = 2; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
                 }
                 else if (scriptEtape == 2)
                 {
@@ -776,7 +776,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 26;
-                    jeu.dialogHead = 3; scriptEtape++;
+                    jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
                 }
                 else if (scriptEtape == 61)
                 {
@@ -784,7 +784,7 @@ namespace Calbedex
                     jeu.drawDialog = false;
                     jeu.clefs = 0;
                     scriptEtape = 0;
-                    jeu.persoControlle = 1; player.x = 8 * 32; player.y = 12 * 32;
+                    jeu.persoControlle = Constantes.Calbedex; player.x = 8 * 32; player.y = 12 * 32;
                     jeu.nombrePNJ = 0;
                     Map.AddTile(11, 12, 1, 189);
                 }
@@ -805,7 +805,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 22;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 2)
                 {
@@ -821,7 +821,7 @@ namespace Calbedex
         //end destroy_block2
         public void doScript15(Input input, Gestion jeu, ContentManager content, Particles explosion, GameTime gameTime,GameObject player)
         {
-            if (jeu.persoControlle == 3)
+            if (jeu.persoControlle == Constantes.Wiwi)
             {
                 Map.AddTile(10, 10, 1, 155); Map.AddTile(10, 11, 1, 156); Map.AddTile(10, 12, 1, 155);
                 jeu.scriptnumberMax--;
@@ -850,7 +850,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 24;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 1)
             {
@@ -894,7 +894,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 27;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 12)
             {
@@ -903,7 +903,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 28;
-                jeu.dialogHead = 5; scriptEtape++;
+                jeu.dialogHead = Constantes.Arwell; scriptEtape++;
             }
             else if (scriptEtape == 13)
             {
@@ -912,7 +912,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 29;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 14)
             {
@@ -923,14 +923,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 30;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 15)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 31;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 16)
             {
@@ -943,7 +943,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 32;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 17)
             {
@@ -993,7 +993,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 33;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 1)
             {
@@ -1070,7 +1070,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 12;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 61)
                 {
@@ -1094,7 +1094,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 13;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 2)
                 {
@@ -1146,7 +1146,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 34;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 22)
             {
@@ -1155,14 +1155,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 35;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 23)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 36;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 24)
             {
@@ -1213,7 +1213,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 38;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 12)
             {
@@ -1226,14 +1226,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 39;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 13)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 40;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 14)
             {
@@ -1242,7 +1242,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 41;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 15)
             {
@@ -1262,7 +1262,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 42;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 51)
             {
@@ -1271,14 +1271,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 43;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 52)
             {
                 jeu.eclair = true;
                 if (jeu.son == 1) jeu.thunder_sound.Play();
                 jeu.switchPersos = 0;
-                jeu.persoControlle = 1;
+                jeu.persoControlle = Constantes.Calbedex;
                 jeu.onScript = false;
                 jeu.drawDialog = false;
                 scriptEtape = 0;
@@ -1309,7 +1309,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 12;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 61)
                 {
@@ -1333,7 +1333,7 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 13;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 2)
                 {
@@ -1380,7 +1380,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 44;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 12)
             {
@@ -1391,7 +1391,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 45;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 13)
             {
@@ -1400,7 +1400,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 46;
-                jeu.dialogHead = 2; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
             }
             else if (scriptEtape == 14)
             {
@@ -1413,7 +1413,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 47;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 15)
             {
@@ -1464,7 +1464,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 54;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 1)
             {
@@ -1499,28 +1499,28 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 48;
-                    jeu.dialogHead = 3; scriptEtape++;
+                    jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
                 }
                 else if (scriptEtape == 11)
                 {
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 49;
-                    jeu.dialogHead = 1; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
                 }
                 else if (scriptEtape == 12)
                 {
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 50;
-                    jeu.dialogHead = 3; scriptEtape++;
+                    jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
                 }
                 else if (scriptEtape == 13)
                 {
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 51;
-                    jeu.dialogHead = 5; scriptEtape++;
+                    jeu.dialogHead = Constantes.Arwell; scriptEtape++;
                 }
                 else if (scriptEtape == 14)
                 {
@@ -1529,14 +1529,14 @@ namespace Calbedex
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 52;
-                    jeu.dialogHead = 2; scriptEtape++;
+                    jeu.dialogHead = Constantes.Calbedex_etonne; scriptEtape++;
                 }
                 else if (scriptEtape == 15)
                 {
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
                     jeu.dialogNumber = 53;
-                    jeu.dialogHead = 3; scriptEtape++;
+                    jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
                 }
                 else if (scriptEtape == 16)
                 {
@@ -1592,14 +1592,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 55;
-                jeu.dialogHead = 5; scriptEtape++;
+                jeu.dialogHead = Constantes.Arwell; scriptEtape++;
             }
             else if (scriptEtape == 17)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 56;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 18)
             {
@@ -1608,7 +1608,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 57;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 19)
             {
@@ -1703,7 +1703,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 58;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 12)
             {
@@ -1714,7 +1714,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 59;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 13)
             {
@@ -1725,14 +1725,14 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 60;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 14)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 61;
-                jeu.dialogHead = 5; scriptEtape++;
+                jeu.dialogHead = Constantes.Arwell; scriptEtape++;
             }
             else if (scriptEtape == 15)
             {
@@ -1745,7 +1745,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 62;
-                jeu.dialogHead = 4; scriptEtape++;
+                jeu.dialogHead = Constantes.Prof; scriptEtape++;
             }
             else if (scriptEtape == 16)
             {
@@ -1792,7 +1792,7 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 63;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 1)
             {
@@ -1826,26 +1826,26 @@ namespace Calbedex
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 64;
-                jeu.dialogHead = 1; scriptEtape++;
+                jeu.dialogHead = Constantes.Calbedex; scriptEtape++;
             }
             else if (scriptEtape == 13)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 65;
-                jeu.dialogHead = 3; scriptEtape++;
+                jeu.dialogHead = Constantes.Wiwi; scriptEtape++;
             }
             else if (scriptEtape == 14)
             {
                 jeu.onDialog = true;
                 jeu.drawDialog = true;
                 jeu.dialogNumber = 66;
-                jeu.dialogHead = 5; scriptEtape++;
+                jeu.dialogHead = Constantes.Arwell; scriptEtape++;
             }
             else if (scriptEtape == 15)
             {
                 jeu.switchPersos = 3;
-                jeu.persoControlle = 6;
+                jeu.persoControlle = Constantes.Wagon;
                 jeu.drawWagon = false;
                 jeu.onScript = false;
                 jeu.drawDialog = false;

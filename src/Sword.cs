@@ -39,7 +39,7 @@ namespace Calbedex
         {
             if (input.X)
             {
-                if (jeu.evolution >= 5 && jeu.persoControlle == 1)
+                if (jeu.evolution >= 5 && jeu.persoControlle == Constantes.Calbedex)
                 {
                     player.velocity = 0;
                     createFireBall(jeu, player, fireballs);
