@@ -607,7 +607,7 @@ namespace Calbedex
         {
             level = coeursMax = evolution = clefs = scriptnumberMax = 0;
             switchPersos = 0;
-            difficulty = 2;
+            difficulty = Constantes.Normal;
         }
     }
 
@@ -690,7 +690,7 @@ namespace Calbedex
                 jeu.scriptnumberMax = 0;
                 jeu.persoControlle = Constantes.Calbedex;
                 jeu.switchPersos = 0;
-                jeu.difficulty = 2;
+                jeu.difficulty = Constantes.Normal;
                 container.Dispose();
             }
             else

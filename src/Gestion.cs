@@ -231,7 +231,7 @@ namespace Calbedex
             nombrePNJ = 0;
             question = false;
             warning_panel = Content.Load<Texture2D>("Gestion//warning");
-            difficulty = 2;
+            difficulty = Constantes.Normal;
             respawnPoint = new Vector2(0, 0);
             norespawn = false;
             onPlatform = false;

@@ -111,7 +111,7 @@ namespace Calbedex
                             jeu.scriptnumberMax = 0;
                             jeu.persoControlle = Constantes.Calbedex;
                             jeu.switchPersos = 0;
-                            jeu.difficulty = 1;
+                            jeu.difficulty = Constantes.Easy;
                             map.rechargeLevel(jeu, player, Content, lumiere, projectilesAction);
                             Player.reinitPlayer(Content, jeu, player, sword, playerAnimations, lumiere);
                             previousMenuType = Constantes.startMenu;
@@ -630,8 +630,8 @@ namespace Calbedex
                             if (input.right || input.left)
                             {
                                 if (jeu.son == 1) jeu.click_sound.Play();        
-                                if (jeu.difficulty == 2) jeu.difficulty = 1;
-                                else jeu.difficulty = 2;
+                                if (jeu.difficulty == Constantes.Normal) jeu.difficulty = Constantes.Easy;
+                                else jeu.difficulty = Constantes.Normal;
                                 menuTempo = 15;
                             }                 
                         }
@@ -686,7 +686,7 @@ namespace Calbedex
                 {
                     if (choice == 3)
                     {
-                        if (jeu.difficulty == 2) spriteBatch.Draw(jeu.coin_image, new Vector2(283, 395), Color.White);
+                        if (jeu.difficulty == Constantes.Normal) spriteBatch.Draw(jeu.coin_image, new Vector2(283, 395), Color.White);
                         else spriteBatch.Draw(jeu.coin_image, new Vector2(440, 395), Color.White);
                     }
                 }
@@ -707,7 +707,7 @@ namespace Calbedex
             {
                 if (input.A)
                 {
-                    if (jeu.difficulty == 2 || jeu.boss_exists == 1 || jeu.norespawn || jeu.persoControlle == Constantes.Wagon)
+                    if (jeu.difficulty == Constantes.Normal || jeu.boss_exists == 1 || jeu.norespawn || jeu.persoControlle == Constantes.Wagon)
                     {
                         if (jeu.son == 1) jeu.click_sound.Play();        
                         menuTempo = 15;
@@ -750,7 +750,7 @@ namespace Calbedex
         public void drawGameOverMenu(Rectangle viewportRect, SpriteBatch spriteBatch, Gestion jeu, SpriteFont font)
         {
             spriteBatch.Draw(gameOverTexture, viewportRect, Color.White);
-            if (jeu.difficulty == 1 && jeu.boss_exists != 1 && jeu.persoControlle != Constantes.Wagon) spriteBatch.DrawString(font, "Easy Mode: Press A to return to the last zone!", new Vector2(120, 403), Color.White);
+            if (jeu.difficulty == Constantes.Easy && jeu.boss_exists != 1 && jeu.persoControlle != Constantes.Wagon) spriteBatch.DrawString(font, "Easy Mode: Press A to return to the last zone!", new Vector2(120, 403), Color.White);
             else
             {
                 if (jeu.boss_exists == 1 || jeu.norespawn) spriteBatch.DrawString(font, "Boss Fight: Press A to return to the title screen!", new Vector2(95, 403), Color.White);
@@ -968,7 +968,7 @@ namespace Calbedex
                         jeu.scriptnumberMax = 0;
                         jeu.persoControlle = Constantes.Calbedex;
                         jeu.switchPersos = 0;
-                        jeu.difficulty = 2;
+                        jeu.difficulty = Constantes.Normal;
                         map.rechargeLevel(jeu, player, Content, lumiere, projectilesAction);
                         Player.reinitPlayer(Content, jeu, player, sword, playerAnimations, lumiere);
                         jeu.GameSaveRequested = true;
