@@ -27,7 +27,7 @@ namespace Calbedex
         public static void initRocks(Gestion jeu, FallingRocks[] rocks, int x, int y)
         {
             jeu.nombreRocks++;
-            if (jeu.nombreRocks < 60)
+            if (jeu.nombreRocks < Constantes.ROCKS_MAX)
             {
                 rocks[jeu.nombreRocks].beginX = x;
                 rocks[jeu.nombreRocks].x = x;

@@ -61,8 +61,8 @@ namespace Calbedex
         public Game1()
         {
             graphics = new GraphicsDeviceManager(this);
-            graphics.PreferredBackBufferWidth = 640;  //640  
-            graphics.PreferredBackBufferHeight = 480;  //480   
+            graphics.PreferredBackBufferWidth = Constantes.BackBufferWidth;  //640  
+            graphics.PreferredBackBufferHeight = Constantes.BackBufferHeight;  //480   
             Content.RootDirectory = "Content";
         }
 
@@ -79,24 +79,24 @@ namespace Calbedex
             playerAnimations = new Animations(Content);
             player = new GameObject(playerAnimations, 25);
             sword = new Sword(Content);
-            fireballs = new Sword[2];        
-                    for (int i = 0; i < 2; i++)
+            fireballs = new Sword[Constantes.maxFireballs];        
+                    for (int i = 0; i < Constantes.maxFireballs; i++)
                     {
                         fireballs[i] = new Sword(Content);
                     }
             projectilesAction = new Projectiles(Content);
-            projectiles = new Projectiles[20];
-                for (int i = 0; i < 20; i++)
+            projectiles = new Projectiles[Constantes.maxBullets];
+                for (int i = 0; i < Constantes.maxBullets; i++)
                 {
                     projectiles[i] = new Projectiles(Content);
                 }
-            enemies = new GameObject[50];
-                for (int i = 0; i < 50; i++)
+            enemies = new GameObject[Constantes.maxEnemies];
+                for (int i = 0; i < Constantes.maxEnemies; i++)
                 {
                     enemies[i] = new GameObject(playerAnimations, 25);
                 }
-            boss = new GameObject[5];
-                for (int i = 0; i < 5; i++)
+            boss = new GameObject[Constantes.BOSS_MAX];
+                for (int i = 0; i < Constantes.BOSS_MAX; i++)
                 {
                     boss[i] = new GameObject(playerAnimations, 25);
                 }
@@ -109,13 +109,13 @@ namespace Calbedex
             font = Content.Load<SpriteFont>("Fonts//GameFont");
             Bigfont = Content.Load<SpriteFont>("Fonts//SpriteFont1");
             stars = new Stars(Content);
-            plateformes = new Plateformes[20];
-                for (int i = 0; i < 20; i++)
+            plateformes = new Plateformes[Constantes.PLATEFORMES_MAX];
+                for (int i = 0; i < Constantes.PLATEFORMES_MAX; i++)
                 {
                     plateformes[i] = new Plateformes();
                 }
-            spikeballs = new Spikeballs[25];
-                for (int i = 0; i < 25; i++)
+            spikeballs = new Spikeballs[Constantes.SPIKEBALLS_MAX];
+                for (int i = 0; i < Constantes.SPIKEBALLS_MAX; i++)
                 {
                     spikeballs[i] = new Spikeballs(Content);
                 }
@@ -124,8 +124,8 @@ namespace Calbedex
                 {
                     saws[i] = new Saw();
                 }
-            rocks = new FallingRocks[60];
-                for (int i = 0; i < 60; i++)
+            rocks = new FallingRocks[Constantes.ROCKS_MAX];
+                for (int i = 0; i < Constantes.ROCKS_MAX; i++)
                 {
                     rocks[i] = new FallingRocks();
                 }
@@ -135,8 +135,8 @@ namespace Calbedex
                     scores[i] = new Scores();
                 }
             PNJaction = new PNJ();
-            PNJ = new GameObject[20];                
-                for (int i=0 ; i < 20 ; i++)
+            PNJ = new GameObject[Constantes.maxPNJ];                
+                for (int i=0 ; i < Constantes.maxPNJ ; i++)
                 {
                     PNJ[i] = new GameObject(playerAnimations, 25);
                 }

@@ -20,7 +20,7 @@ namespace Calbedex
 
         public static void initMonster(Gestion jeu, GameObject[] monster, ContentManager Content, int i, int x, int y, int type)
         {
-            if (jeu.nombreMonstres < 50)// nbMaxMonstres = 50 !!!
+            if (jeu.nombreMonstres < Constantes.maxEnemies)// nbMaxMonstres = 50 !!!
             {
                 monster[i].type = type;
                 monster[i].dirY = monster[i].dirX = 0;

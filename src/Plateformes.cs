@@ -29,7 +29,7 @@ namespace Calbedex
         public static void initPlateforme(Gestion jeu, Plateformes[] plateforme, int x, int y, int type)
         {
             jeu.nombrePlateformes++;
-            if (jeu.nombrePlateformes < 20)
+            if (jeu.nombrePlateformes < Constantes.PLATEFORMES_MAX)
             {
                 plateforme[jeu.nombrePlateformes].beginX = plateforme[jeu.nombrePlateformes].x = x;
                 plateforme[jeu.nombrePlateformes].beginY = plateforme[jeu.nombrePlateformes].y = y;

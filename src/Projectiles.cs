@@ -38,7 +38,7 @@ namespace Calbedex
 
         public void createProjectile(Gestion jeu, GameObject ennemy, Projectiles[] projectiles, int type)
         {
-            if (nombreBullets < 20)
+            if (nombreBullets < Constantes.maxBullets)
             {
                 if (jeu.son == 1)
                 {

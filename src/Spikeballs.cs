@@ -31,7 +31,7 @@ namespace Calbedex
         public static void initSpikeballs(Gestion jeu, Spikeballs[] spikeball, int x, int y, int type)
         {
             jeu.nombreSpikeballs++;
-            if (jeu.nombreSpikeballs < 25)
+            if (jeu.nombreSpikeballs < Constantes.SPIKEBALLS_MAX)
             {
                 spikeball[jeu.nombreSpikeballs].beginX = x;
                 spikeball[jeu.nombreSpikeballs].x = x;

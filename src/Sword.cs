@@ -59,7 +59,7 @@ namespace Calbedex
 
         public void createFireBall(Gestion jeu, GameObject player, Sword[] fireballs)
         {
-            if (nombreFireballs < 2)
+            if (nombreFireballs < Constantes.maxFireballs)
             {
                 if (jeu.son == 1)
                     {
