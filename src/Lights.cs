@@ -73,7 +73,6 @@ namespace Calbedex {
 
       public void destroyLights() {
          for (int i = particleList.Count - 1; i >= 0; i--) {
-            ParticleData particle = particleList[i];
             particleList.RemoveAt(i);
          }
       }

@@ -748,8 +748,8 @@ namespace Calbedex
 
             if (bullet.direction == 0)
             {
-                x = (int)(bullet.x) / 32;
-                y = (int)(bullet.y + bullet.h - 1) / 32;
+                x = bullet.x / 32;
+                y = (bullet.y + bullet.h - 1) / 32;
                 if (y < 0) { y = 1; }
                 if (y > 100) { y = 100; }
                 if (x < 0) { x = 1; }
@@ -764,8 +764,8 @@ namespace Calbedex
             }
             else
             {
-                x = (int)(bullet.x + bullet.w) / 32;
-                y = (int)(bullet.y + bullet.h - 1) / 32;
+                x = (bullet.x + bullet.w) / 32;
+                y = (bullet.y + bullet.h - 1) / 32;
                 if (y <= 0) { y = 1; }
                 if (y >= 100) { y = 99; }
                 if (x <= 0) { x = 1; }
