@@ -237,11 +237,11 @@ namespace Calbedex
                 }
                 boss[2].jump1 = false;
                 boss[2].dirX = 0;
-                boss[2].dirY += 0.9f;
+                boss[2].dirY += Constantes.GravitySpeed;
 
-                if (boss[2].dirY >= 15)
+                if (boss[2].dirY >= Constantes.MaxFallSpeed)
                 {
-                    boss[2].dirY = 15;
+                    boss[2].dirY = Constantes.MaxFallSpeed;
                 }
 
                 if (boss[2].direction == 1)
@@ -345,11 +345,11 @@ namespace Calbedex
             if (boss[1].thinkTime == 0)
             {
                 boss[1].dirX = 0;
-                boss[1].dirY += 0.9f;
+                boss[1].dirY += Constantes.GravitySpeed;
 
-                if (boss[1].dirY >= 15)
+                if (boss[1].dirY >= Constantes.MaxFallSpeed)
                 {
-                    boss[1].dirY = 15;
+                    boss[1].dirY = Constantes.MaxFallSpeed;
                 }
 
                 if (boss[1].direction == 1)
@@ -728,11 +728,11 @@ namespace Calbedex
                 if (boss[i].thinkTime == 0)
                 {
                     boss[i].dirX = 0;
-                    boss[i].dirY += 0.9f;
+                    boss[i].dirY += Constantes.GravitySpeed;
 
-                    if (boss[i].dirY >= 15)
+                    if (boss[i].dirY >= Constantes.MaxFallSpeed)
                     {
-                        boss[i].dirY = 15;
+                        boss[i].dirY = Constantes.MaxFallSpeed;
                     }
 
                     if (boss[1].direction == 0)
@@ -903,11 +903,11 @@ namespace Calbedex
                 else
                     boss[1].timer--;
 
-                boss[1].dirY += 0.9f;
+                boss[1].dirY += Constantes.GravitySpeed;
 
-                if (boss[1].dirY >= 15)
+                if (boss[1].dirY >= Constantes.MaxFallSpeed)
                 {
-                    boss[1].dirY = 15;
+                    boss[1].dirY = Constantes.MaxFallSpeed;
                 }
 
                 Map.checkMonsterToMap(boss[1], jeu, Content, stars);
@@ -972,11 +972,11 @@ namespace Calbedex
                 }
                 boss[1].jump1 = false;
                 boss[1].dirX = 0;
-                boss[1].dirY += 0.9f;
+                boss[1].dirY += Constantes.GravitySpeed;
 
-                if (boss[1].dirY >= 15)
+                if (boss[1].dirY >= Constantes.MaxFallSpeed)
                 {
-                    boss[1].dirY = 15;
+                    boss[1].dirY = Constantes.MaxFallSpeed;
                 }
 
                 if (boss[1].direction == 1)

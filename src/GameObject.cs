@@ -83,7 +83,7 @@ namespace Calbedex
             stopped = crache = crachefini = false;
             
             PV = 1;
-            projectileTimer = 60;
+            projectileTimer = Constantes.Time_Between_2Projectiles;
 
             positionFollowers = new Vector2[50];
             positionFollowers[1].X = 0;

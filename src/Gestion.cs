@@ -466,11 +466,11 @@ namespace Calbedex
             if (type == 1)
             {
                 firesplashactive = 0;
-                splashactive = 20;
+                splashactive = Constantes.DUREE_SPLASH;
             }
             else
             {
-                firesplashactive = 20;
+                firesplashactive = Constantes.DUREE_SPLASH;
                 splashactive = 0;
             }
             if (son == 1)

@@ -440,8 +440,8 @@ namespace Calbedex
                             }
                         }
 
-                        if (tile[b, g] == 149) { if (jeu.plateforme_tombante == 0) { tile[b, g] = 0; jeu.plateforme_tombante = 15; if (jeu.vibrations == true) jeu.AddVibrations(5f, 20f);} else jeu.plateforme_tombante -= 1; }
-                        if (tile[b, c] == 149) { if (jeu.plateforme_tombante == 0) { tile[b, c] = 0; jeu.plateforme_tombante = 15; if (jeu.vibrations == true) jeu.AddVibrations(5f, 20f);} else jeu.plateforme_tombante -= 1; }
+                        if (tile[b, g] == 149) { if (jeu.plateforme_tombante == 0) { tile[b, g] = 0; jeu.plateforme_tombante = Constantes.PLATEFORME_FALLING_TIME; if (jeu.vibrations == true) jeu.AddVibrations(5f, 20f);} else jeu.plateforme_tombante -= 1; }
+                        if (tile[b, c] == 149) { if (jeu.plateforme_tombante == 0) { tile[b, c] = 0; jeu.plateforme_tombante = Constantes.PLATEFORME_FALLING_TIME; if (jeu.vibrations == true) jeu.AddVibrations(5f, 20f);} else jeu.plateforme_tombante -= 1; }
 
                         if (jeu.nombrePlateformes > 0)
                         {

@@ -24,12 +24,12 @@ namespace Calbedex
             {
                 monster[i].type = type;
                 monster[i].dirY = monster[i].dirX = 0;
-                monster[i].velocity = 2;
+                monster[i].velocity = Constantes.MONSTER_SPEED;
                 monster[i].thinkTime = 0;
                 monster[i].face = 0;
                 if (type == 3)
                 {
-                    monster[i].direction = 4;
+                    monster[i].direction = jeu.MOVING_NOTHING;
                 }
                 else
                 {
@@ -104,12 +104,12 @@ namespace Calbedex
                     else
                     {
                         if (monster[i].type != 3)
-                            monster[i].dirY += 0.9f;
+                            monster[i].dirY += Constantes.GravitySpeed;
                         else
                             monster[i].dirY += 0.5f;
-                        if (monster[i].dirY >= 15)
+                        if (monster[i].dirY >= Constantes.MaxFallSpeed)
                         {
-                            monster[i].dirY = 15;
+                            monster[i].dirY = Constantes.MaxFallSpeed;
                         }
                     }
                     if (monster[i].type == 2 || monster[i].type == 6)
@@ -229,7 +229,7 @@ namespace Calbedex
                         if (monster[i].projectileTimer <= 0)
                         {
                             projectilesAction.createProjectile(jeu, monster[i], projectiles, monster[i].type - 7);
-                            monster[i].projectileTimer = 60;
+                            monster[i].projectileTimer = Constantes.Time_Between_2Projectiles;
                         }
                     }
                     if (monster[i].direction == 3 || monster[i].type == 4 || monster[i].type == 7)

@@ -28,10 +28,10 @@ namespace Calbedex
             for (int i = 0; i < jeu.nombrePNJ; i++)
             {
                 PNJ[i].dirX = 0;
-                PNJ[i].dirY += 0.9f;
-                if (PNJ[i].dirY >= 15)
+                PNJ[i].dirY += Constantes.GravitySpeed;
+                if (PNJ[i].dirY >= Constantes.MaxFallSpeed)
                 {
-                    PNJ[i].dirY = 15;
+                    PNJ[i].dirY = Constantes.MaxFallSpeed;
                 }
 
                 if (player.x < PNJ[i].x + PNJ[i].w)

@@ -48,11 +48,11 @@ namespace Calbedex
                 if (jeu.Ailes == 1)
                     player.dirY += 0.3f;
                 else
-                    player.dirY += 0.9f;
+                    player.dirY += Constantes.GravitySpeed;
 
-                if (player.dirY >= 15)
+                if (player.dirY >= Constantes.MaxFallSpeed)
                 {
-                    player.dirY = 15;
+                    player.dirY = Constantes.MaxFallSpeed;
                 }
 
                 //input
@@ -80,9 +80,9 @@ namespace Calbedex
                 {
                     player.velocity += 0.2f;
 
-                    if (player.velocity >= 6)
+                    if (player.velocity >= Constantes.MaxPlayerVelocity)
                     {
-                        player.velocity = 6;
+                        player.velocity = Constantes.MaxPlayerVelocity;
                     }
 
                     player.dirX -= player.velocity;
@@ -98,9 +98,9 @@ namespace Calbedex
                 {
                     player.velocity += 0.2f;
 
-                    if (player.velocity >= 6)
+                    if (player.velocity >= Constantes.MaxPlayerVelocity)
                     {
-                        player.velocity = 6;
+                        player.velocity = Constantes.MaxPlayerVelocity;
                     }
 
                     player.dirX += player.velocity;
@@ -446,7 +446,7 @@ namespace Calbedex
             jeu.nombreSpikeballs = 0;
             jeu.nombreSaws = 0;
             jeu.nombreRocks = 0;
-            jeu.plateforme_tombante = 15;
+            jeu.plateforme_tombante = Constantes.PLATEFORME_FALLING_TIME;
 
             jeu.onfirewater = jeu.onwater = jeu.firesplashactive = jeu.splashactive = 0;
 
@@ -469,7 +469,7 @@ namespace Calbedex
             jeu.nombreSpikeballs = 0;
             jeu.nombreSaws = 0;
             jeu.nombreRocks = 0;
-            jeu.plateforme_tombante = 15;
+            jeu.plateforme_tombante = Constantes.PLATEFORME_FALLING_TIME;
 
             jeu.onfirewater = jeu.onwater = jeu.firesplashactive = jeu.splashactive = 0;
 
@@ -585,11 +585,11 @@ namespace Calbedex
                 if (jeu.Ailes == 1)
                     player.dirY += 0.3f;
                 else
-                    player.dirY += 0.9f;
+                    player.dirY += Constantes.GravitySpeed;
 
-                if (player.dirY >= 15)
+                if (player.dirY >= Constantes.MaxFallSpeed)
                 {
-                    player.dirY = 15;
+                    player.dirY = Constantes.MaxFallSpeed;
                 }
 
                 player.velocity = 5;
@@ -874,15 +874,15 @@ namespace Calbedex
             {
                 player.dirX = 0;
 
-                player.dirY += 0.9f;
+                player.dirY += Constantes.GravitySpeed;
 
-                if (player.dirY >= 15)
+                if (player.dirY >= Constantes.MaxFallSpeed)
                 {
-                    player.dirY = 15;
+                    player.dirY = Constantes.MaxFallSpeed;
                 }
 
                 player.velocity = 3;
-                player.dirX = 8;
+                player.dirX = Constantes.WagonSpeed;
 
                 //input
 
