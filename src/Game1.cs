@@ -335,7 +335,7 @@ namespace Calbedex
             {
                 if (Keyboard.GetState().IsKeyDown(Keys.A))
                 {
-                    controllingPlayer = PlayerIndex.One;//original
+                    controllingPlayer = PlayerIndex.One;
                     previousGamePadState = GamePad.GetState(controllingPlayer);
 
                     System.Diagnostics.Debug.WriteLine("PlayerIndex du Menu = " + controllingPlayer);
@@ -352,7 +352,7 @@ namespace Calbedex
                 {
                     if (GamePad.GetState(i).Buttons.A == ButtonState.Pressed)
                     {
-                        controllingPlayer = i;//original
+                        controllingPlayer = i;
                         previousGamePadState = GamePad.GetState(controllingPlayer);
 
                         System.Diagnostics.Debug.WriteLine("PlayerIndex du Menu = " + controllingPlayer);
