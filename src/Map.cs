@@ -620,9 +620,9 @@ namespace Calbedex
                 x = (int)(monster.x + monster.dirX) / 32;
                 y = (int)(monster.y + monster.h - 1) / 32;
                 if (y < 0) { y = 1; }
-                if (y > 100) { y = 100; }
+                if (y > 98) { y = 98; }
                 if (x < 0) { x = 1; }
-                if (x > 150) { x = 150; }
+                if (x > 149) { x = 149; }
 
                 if (tile[y + 1, x] < 61)
                 {
@@ -636,7 +636,7 @@ namespace Calbedex
                 x = (int)(monster.x + monster.w + monster.dirX) / 32;
                 y = (int)(monster.y + monster.h - 1) / 32;
                 if (y <= 0) { y = 1; }
-                if (y >= 100) { y = 99; }
+                if (y >= 99) { y = 98; }
                 if (x <= 0) { x = 1; }
                 if (x >= 150) { x = 149; }
 

@@ -64,6 +64,9 @@ namespace Calbedex.Tests
                 run.Until(() => walker.direction == jeu.MOVING_RIGHT, 200);
                 Assert.InRange(walker.x, 74 * 32 - 4, 74 * 32 + 4); // the ledge ends left of column 74
                 Assert.Equal(jeu.FACE_RIGHT, walker.face);
+                walker.y = 99 * 32; // on the map's last row, where the ground it looks for is out of the map
+                run.Frames(2);
+                Assert.True(walker.y < 13 * 32, "off the screen, it went back into its tile, which gives it again");
             });
         }
 
