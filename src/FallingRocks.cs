@@ -26,9 +26,9 @@ namespace Calbedex
 
         public static void initRocks(Gestion jeu, FallingRocks[] rocks, int x, int y)
         {
-            jeu.nombreRocks++;
-            if (jeu.nombreRocks < Constantes.ROCKS_MAX)
+            if (jeu.nombreRocks < Constantes.ROCKS_MAX - 1)
             {
+                jeu.nombreRocks++;
                 rocks[jeu.nombreRocks].beginX = x;
                 rocks[jeu.nombreRocks].x = x;
                 rocks[jeu.nombreRocks].beginY = y;

@@ -28,9 +28,9 @@ namespace Calbedex
 
         public static void initPlateforme(Gestion jeu, Plateformes[] plateforme, int x, int y, int type)
         {
-            jeu.nombrePlateformes++;
-            if (jeu.nombrePlateformes < Constantes.PLATEFORMES_MAX)
+            if (jeu.nombrePlateformes < Constantes.PLATEFORMES_MAX - 1)
             {
+                jeu.nombrePlateformes++;
                 plateforme[jeu.nombrePlateformes].beginX = plateforme[jeu.nombrePlateformes].x = x;
                 plateforme[jeu.nombrePlateformes].beginY = plateforme[jeu.nombrePlateformes].y = y;
                 plateforme[jeu.nombrePlateformes].type = type;

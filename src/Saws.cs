@@ -34,9 +34,9 @@ namespace Calbedex
 
         public static void initSaws(Gestion jeu, Saw[] saws, int x, int y, int type)
         {
-            jeu.nombreSaws++;
-            if (jeu.nombreSaws < 25)
+            if (jeu.nombreSaws < 25 - 1)
             {
+                jeu.nombreSaws++;
                 saws[jeu.nombreSaws].beginX = saws[jeu.nombreSaws].x = x;
                 saws[jeu.nombreSaws].beginY = saws[jeu.nombreSaws].y = y;
                 saws[jeu.nombreSaws].type = type;

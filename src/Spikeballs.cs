@@ -30,9 +30,9 @@ namespace Calbedex
 
         public static void initSpikeballs(Gestion jeu, Spikeballs[] spikeball, int x, int y, int type)
         {
-            jeu.nombreSpikeballs++;
-            if (jeu.nombreSpikeballs < Constantes.SPIKEBALLS_MAX)
+            if (jeu.nombreSpikeballs < Constantes.SPIKEBALLS_MAX - 1)
             {
+                jeu.nombreSpikeballs++;
                 spikeball[jeu.nombreSpikeballs].beginX = x;
                 spikeball[jeu.nombreSpikeballs].x = x;
                 spikeball[jeu.nombreSpikeballs].beginY = y;

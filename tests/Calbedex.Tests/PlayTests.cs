@@ -71,6 +71,22 @@ namespace Calbedex.Tests
         }
 
         [Fact]
+        public void TilesBeyondTheRoomForPlatformsSpikeballsSawsAndRocksGiveNoMore()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                int[] tiles = { 145, 145, 150, 150, 160, 160, 163, 163, 163, 163 };
+                for (int y = 0; y < tiles.Length; y++)
+                    for (int x = 1; x < 19; x++) Map.tile[y + 1, x] = tiles[y];
+                run.Frames(3);
+                Gestion jeu = run.Jeu; // they count from 1
+                Assert.Equal(new[] { Constantes.PLATEFORMES_MAX - 1, Constantes.SPIKEBALLS_MAX - 1, 25 - 1, Constantes.ROCKS_MAX - 1 },
+                    new[] { jeu.nombrePlateformes, jeu.nombreSpikeballs, jeu.nombreSaws, jeu.nombreRocks });
+            });
+        }
+
+        [Fact]
         public void AMonsterMovedIntoAKilledOnesPlaceStillTakesTwoFireballs()
         {
             GameRun.Play(run =>
