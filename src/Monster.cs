@@ -291,33 +291,6 @@ namespace Calbedex
                     }
                 }
                 #endregion
-                for (int j = 0; j < projectilesAction.nombreBullets; j++)
-                {
-                    if (collide3(player, projectiles[j]) == 1)
-                    {
-                        player.dirY = -8;
-                        if (jeu.invincible == 0)
-                        {
-                            jeu.invincible = 1;
-                            jeu.coeurs--;
-                            if (jeu.son == 1)
-                                jeu.hurt_sound.Play();
-                            if (jeu.vibrations)
-                                jeu.AddVibrations(5, 20);
-                            jeu.bonusTime = Environment.TickCount;
-                            if (jeu.coeurs <= 0)
-                            {
-                                jeu.coeurs = 0;
-                                player.thinkTime = 1;
-                            }
-                        }
-                        projectiles[j].x = projectiles[projectilesAction.nombreBullets - 1].x;
-                        projectiles[j].y = projectiles[projectilesAction.nombreBullets - 1].y;
-                        projectiles[j].direction = projectiles[projectilesAction.nombreBullets - 1].direction;
-                        projectiles[j].type = projectiles[projectilesAction.nombreBullets - 1].type;
-                        projectilesAction.nombreBullets--;
-                    }
-                }
                 if (collide2(player, monster[i]) == 1)
                 {
                     player.dirY = -8;
@@ -405,6 +378,33 @@ namespace Calbedex
                         changeAnimation(monster[i], jeu);
                         jeu.nombreMonstres--;
                     }
+                }
+            }
+            for (int j = 0; j < projectilesAction.nombreBullets; j++)
+            {
+                if (collide3(player, projectiles[j]) == 1)
+                {
+                    player.dirY = -8;
+                    if (jeu.invincible == 0)
+                    {
+                        jeu.invincible = 1;
+                        jeu.coeurs--;
+                        if (jeu.son == 1)
+                            jeu.hurt_sound.Play();
+                        if (jeu.vibrations)
+                            jeu.AddVibrations(5, 20);
+                        jeu.bonusTime = Environment.TickCount;
+                        if (jeu.coeurs <= 0)
+                        {
+                            jeu.coeurs = 0;
+                            player.thinkTime = 1;
+                        }
+                    }
+                    projectiles[j].x = projectiles[projectilesAction.nombreBullets - 1].x;
+                    projectiles[j].y = projectiles[projectilesAction.nombreBullets - 1].y;
+                    projectiles[j].direction = projectiles[projectilesAction.nombreBullets - 1].direction;
+                    projectiles[j].type = projectiles[projectilesAction.nombreBullets - 1].type;
+                    projectilesAction.nombreBullets--;
                 }
             }
         }

@@ -125,6 +125,9 @@ namespace Calbedex.Tests
                 Assert.True(shot[0].x < x, "the shot flies left, to the player");
                 run.Until(() => run.Jeu.coeurs < 3, 60);
                 Assert.Equal(0, shots.nombreBullets);
+                run.Until(() => run.Jeu.invincible == 0 && shots.nombreBullets > 0, 300);
+                run.Jeu.nombreMonstres = 0; // the shooter and every other monster gone, its shot flies on
+                run.Until(() => run.Jeu.coeurs < 2, 60);
             });
         }
     }
