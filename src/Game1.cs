@@ -191,9 +191,11 @@ namespace Calbedex
                     {
                         DoSaveGame(device);
                     }
-                    catch
+                    catch (Exception e)
                     {
-
+                        System.Diagnostics.Debug.WriteLine("Savefile not saved: " + e.Message);
+                        jeu.GameSaveRequested = false;
+                        if (container != null) container.Dispose();
                     }
                 }
                 else if (jeu.GameLoadRequested)
@@ -202,9 +204,11 @@ namespace Calbedex
                     {
                         DoLoadGame(device);
                     }
-                    catch
+                    catch (Exception e)
                     {
-
+                        System.Diagnostics.Debug.WriteLine("Savefile not loaded: " + e.Message);
+                        jeu.GameLoadRequested = false;
+                        if (container != null) container.Dispose();
                     }
                 }
 
@@ -646,7 +650,7 @@ namespace Calbedex
                 container.DeleteFile(filename);
 
             // Créer le nouveau fichier
-            System.IO.Stream newstream = container.CreateFile(filename);
+            using System.IO.Stream newstream = container.CreateFile(filename);
 
             // Sérializer les données du jeu dans le fichier
             System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
@@ -695,7 +699,7 @@ namespace Calbedex
             }
             else
             {
-                System.IO.Stream stream = container.OpenFile(filename, System.IO.FileMode.Open);
+                using System.IO.Stream stream = container.OpenFile(filename, System.IO.FileMode.Open);
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
                 SaveGameData data = (SaveGameData)serializer.Deserialize(stream);
 

@@ -68,6 +68,26 @@ namespace Calbedex.Tests
             });
         }
 
+        [Fact]
+        public void ASaveThatFailsIsNotTriedAgainAndADamagedSaveLoadsOnceAsNoSave()
+        {
+            GameRun.Play(run =>
+            {
+                run.Title();
+                Directory.CreateDirectory(file); // the device can't make the file
+                run.Jeu.GameSaveRequested = true;
+                run.Until(() => !run.Jeu.GameSaveRequested, 5);
+                Directory.Delete(file);
+            });
+            File.WriteAllText(file, "<SaveGameData><level>2");
+            GameRun.Play(run =>
+            {
+                run.Title(); // waits until the load is no longer asked for
+                Assert.Equal(1, run.Jeu.Level);
+                using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { } // the game closed it
+            }, keepSave: true);
+        }
+
         [Theory]
         [InlineData(true, 1)]
         [InlineData(false, 2)]
