@@ -750,7 +750,7 @@ namespace Calbedex
         public void drawGameOverMenu(Rectangle viewportRect, SpriteBatch spriteBatch, Gestion jeu, SpriteFont font)
         {
             spriteBatch.Draw(gameOverTexture, viewportRect, Color.White);
-            if (jeu.difficulty == Constantes.Easy && jeu.boss_exists != 1 && jeu.persoControlle != Constantes.Wagon) spriteBatch.DrawString(font, "Easy Mode: Press A to return to the last zone!", new Vector2(120, 403), Color.White);
+            if (jeu.difficulty == Constantes.Easy && jeu.boss_exists != 1 && !jeu.norespawn && jeu.persoControlle != Constantes.Wagon) spriteBatch.DrawString(font, "Easy Mode: Press A to return to the last zone!", new Vector2(120, 403), Color.White);
             else
             {
                 if (jeu.boss_exists == 1 || jeu.norespawn) spriteBatch.DrawString(font, "Boss Fight: Press A to return to the title screen!", new Vector2(95, 403), Color.White);

@@ -15,6 +15,23 @@ namespace Calbedex.Tests
         }
 
         [Fact]
+        public void WhereThereIsNoRespawnTheEasyGameOverScreenSaysWhatAStartsTheTitle()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1(); // on easy in trial
+                run.Jeu.norespawn = true;
+                run.Jeu.coeurs = 1;
+                run.PlacePlayer(30 * 32 + 4, 300); // onto the spikes
+                run.Until(() => run.Menu.onMenu && run.Menu.menuType == Constantes.gameOverMenu, 300);
+                Assert.True(Count(run.Shot(), new Rectangle(95, 403, 20, 20), Color.White) > 20, "\"Boss Fight: ...the title screen!\", which starts left of the easy line");
+                run.Frames(16);
+                run.Press(StandInGamePad.A);
+                Assert.Equal(Constantes.startMenu, run.Menu.menuType);
+            });
+        }
+
+        [Fact]
         public void TextTilesThePlayerAndHeartsShowOverWhatIsDrawnBeforeThem()
         {
             GameRun.Play(run =>
