@@ -920,7 +920,7 @@ namespace Calbedex
                 {
                     if (monster.dirY > 0)
                     {
-                        if (tile[e, b] > 61 && tile[e, b] <= 75)
+                        if (tile[e, b] >= 61 && tile[e, b] <= 75)
                         {
                             if ((int)(monster.y + monster.dirY + monster.h) < (e * 32 + 16))
                             {
@@ -932,7 +932,7 @@ namespace Calbedex
                         }
                         else
                         {
-                            if (tile[e, c] > 61 && tile[e, c] <= 75)
+                            if (tile[e, c] >= 61 && tile[e, c] <= 75)
                             {
                                 if ((int)(monster.y + monster.dirY + monster.h) < (e * 32 + 16))
                                 {

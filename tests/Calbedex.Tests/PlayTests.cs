@@ -52,8 +52,12 @@ namespace Calbedex.Tests
             GameRun.Play(run =>
             {
                 run.StartLevel1();
-                run.PlacePlayer(72 * 32 + 16, 366);
                 GameObject[] enemies = run.Field<GameObject[]>("enemies");
+                GameObject lander = enemies[run.Jeu.nombreMonstres];
+                Monster.initMonster(run.Jeu, enemies, run.Game.Content, run.Jeu.nombreMonstres, 12 * 32, 7 * 32, 5);
+                run.Until(() => lander.onGround, 60);
+                Assert.Equal(10 * 32, lander.y + lander.h); // on the ledge of tiles 61 at row 10, as the player would be
+                run.PlacePlayer(72 * 32 + 16, 366);
                 run.Until(() => enemies.Take(run.Jeu.nombreMonstres).Any(m => m.type == 1));
                 GameObject walker = enemies.First(m => m.type == 1);
                 Gestion jeu = run.Jeu;
