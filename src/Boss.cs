@@ -635,9 +635,6 @@ namespace Calbedex
                     }
                 }
 
-                if (jeu.boss_invincible > 0)
-                    jeu.boss_invincible--;
-
                 if (boss[i].thinkTime > 0)
                 {
                     boss[i].thinkTime--;
@@ -649,6 +646,9 @@ namespace Calbedex
                 }
 
             }
+
+            if (jeu.boss_invincible > 0)
+                jeu.boss_invincible--;
         }
 
         public static void doCollisionOnePart(Gestion jeu, GameObject[] boss, ContentManager Content, Map map, Sword sword, GameObject player, Stars stars, Particles explosion, GameTime gameTime)
@@ -872,10 +872,10 @@ namespace Calbedex
                         }
                     }
                 }
-
-                if (jeu.boss_invincible > 0)
-                    jeu.boss_invincible--;
             }
+
+            if (jeu.boss_invincible > 0)
+                jeu.boss_invincible--;
         }
 
         public static void doBoss4(Gestion jeu, GameObject[] boss, ContentManager Content, Map map, Sword sword, GameObject player, Stars stars, Particles explosion, GameTime gameTime)

@@ -130,6 +130,28 @@ namespace Calbedex.Tests
             });
         }
 
+        [Theory]
+        [InlineData(3)] // three bodies
+        [InlineData(4)] // one, with three shots that count as parts
+        public void AStompedBossStaysInvincibleSixtyFramesWhateverItsParts(int type)
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                Gestion jeu = run.Jeu;
+                GameObject[] boss = run.Field<GameObject[]>("boss");
+                Map.tile[9, 12] = 191 + type; // a boss's tile
+                run.Until(() => jeu.boss_type == type && jeu.boss_parts > 1 && jeu.boss_etape != 1, 120); // type 4 is stomped in its second stage
+                run.Player.x = boss[1].x + 5;
+                run.Player.y = boss[1].y + 8 - run.Player.h;
+                run.Player.dirY = 0;
+                run.Until(() => jeu.boss_invincible > 0, 2);
+                int frames = 0;
+                for (; jeu.boss_invincible > 0 && frames < 100; frames++) run.Frames(1);
+                Assert.InRange(frames, 59, 60);
+            });
+        }
+
         [Fact]
         public void InLevel2TheItems52To55GiveFireballsThatBreakTheBlockBeforeTheDoor()
         {
