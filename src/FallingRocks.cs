@@ -73,6 +73,7 @@ namespace Calbedex
                     rocks[i].beginY = rocks[jeu.nombreRocks].beginY;
                     rocks[i].isFalling = rocks[jeu.nombreRocks].isFalling;
                     jeu.nombreRocks--;
+                    i--;
                 }
             }
         }

@@ -287,6 +287,7 @@ namespace Calbedex
                             fireballs[j].y = fireballs[sword.nombreFireballs - 1].y;
                             fireballs[j].direction = fireballs[sword.nombreFireballs - 1].direction;
                             sword.nombreFireballs--;
+                            j--;
                         }
                     }
                 }
@@ -377,6 +378,7 @@ namespace Calbedex
                         monster[i].velocity = monster[jeu.nombreMonstres - 1].velocity;
                         changeAnimation(monster[i], jeu);
                         jeu.nombreMonstres--;
+                        i--;
                     }
                 }
             }
@@ -404,7 +406,10 @@ namespace Calbedex
                     projectiles[j].y = projectiles[projectilesAction.nombreBullets - 1].y;
                     projectiles[j].direction = projectiles[projectilesAction.nombreBullets - 1].direction;
                     projectiles[j].type = projectiles[projectilesAction.nombreBullets - 1].type;
+                    projectiles[j].w = projectiles[projectilesAction.nombreBullets - 1].w;
+                    projectiles[j].h = projectiles[projectilesAction.nombreBullets - 1].h;
                     projectilesAction.nombreBullets--;
+                    j--;
                 }
             }
         }

@@ -90,6 +90,7 @@ namespace Calbedex
                     plateforme[c].direction = plateforme[jeu.nombrePlateformes].direction;
                     plateforme[c].player_dessus = plateforme[jeu.nombrePlateformes].player_dessus;
                     jeu.nombrePlateformes--;
+                    c--;
                 }
             }
         }

@@ -127,7 +127,10 @@ namespace Calbedex
                         projectiles[i].y = projectiles[nombreBullets - 1].y;
                         projectiles[i].direction = projectiles[nombreBullets - 1].direction;
                         projectiles[i].type = projectiles[nombreBullets - 1].type;
+                        projectiles[i].w = projectiles[nombreBullets - 1].w;
+                        projectiles[i].h = projectiles[nombreBullets - 1].h;
                         nombreBullets--;
+                        i--;
                     }
                 }
                 else
@@ -138,7 +141,10 @@ namespace Calbedex
                         projectiles[i].y = projectiles[nombreBullets - 1].y;
                         projectiles[i].direction = projectiles[nombreBullets - 1].direction;
                         projectiles[i].type = projectiles[nombreBullets - 1].type;
+                        projectiles[i].w = projectiles[nombreBullets - 1].w;
+                        projectiles[i].h = projectiles[nombreBullets - 1].h;
                         nombreBullets--;
+                        i--;
                     }
                 }
             }

@@ -109,6 +109,7 @@ namespace Calbedex
                     saws[c].direction = saws[jeu.nombreSaws].direction;
                     
                     jeu.nombreSaws--;
+                    c--;
                 }
             }
         }

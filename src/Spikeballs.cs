@@ -107,6 +107,7 @@ namespace Calbedex
                     spikeball[i].longueur_deplacement = spikeball[jeu.nombreSpikeballs].longueur_deplacement;
                     spikeball[i].direction = spikeball[jeu.nombreSpikeballs].direction;
                     jeu.nombreSpikeballs--;
+                    i--;
                 }
             }
         }

@@ -107,6 +107,7 @@ namespace Calbedex
                     fireballs[i].y = fireballs[nombreFireballs - 1].y;
                     fireballs[i].direction = fireballs[nombreFireballs - 1].direction;
                     nombreFireballs--;
+                    i--;
                 }
             }
         }

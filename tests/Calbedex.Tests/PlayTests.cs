@@ -103,13 +103,67 @@ namespace Calbedex.Tests
                 Monster.initMonster(run.Jeu, enemies, run.Game.Content, 0, 47 * 32, 12 * 32, 1);
                 Monster.initMonster(run.Jeu, enemies, run.Game.Content, 1, 49 * 32, 12 * 32, 5); // PV 2
                 run.Press(StandInGamePad.X);
-                run.Until(() => run.Jeu.nombreMonstres == 1, 30); // the first dies, the last takes its place
+                float x = 0;
+                for (int i = 0; run.Jeu.nombreMonstres == 2 && i < 30; i++) { x = enemies[1].x; run.Frames(1); }
+                Assert.Equal(1, run.Jeu.nombreMonstres); // the first dies, the last takes its place
                 Assert.Equal(5, enemies[0].type);
+                Assert.NotEqual(x, enemies[0].x); // and walks on in that frame
                 run.Until(() => sword.nombreFireballs == 0, 30);
                 run.Press(StandInGamePad.X);
                 run.Until(() => sword.nombreFireballs == 0, 30);
                 Assert.Equal(1, run.Jeu.nombreMonstres);
                 Assert.Equal(1, enemies[0].PV);
+            });
+        }
+
+        [Fact]
+        public void TwoFireballsInAMonsterInOneFrameBothHitIt()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                run.PlacePlayer(44 * 32, 366);
+                GameObject[] enemies = run.Field<GameObject[]>("enemies");
+                Sword sword = run.Field<Sword>("sword");
+                Sword[] fireballs = run.Field<Sword[]>("fireballs");
+                Monster.initMonster(run.Jeu, enemies, run.Game.Content, 0, 47 * 32, 12 * 32, 5); // PV 2
+                for (int j = 0; j < 2; j++)
+                {
+                    fireballs[j].x = 47 * 32 + 4; // 12 pixels on, still in the monster
+                    fireballs[j].y = (int)enemies[0].y + 10;
+                    fireballs[j].w = fireballs[j].h = 20;
+                    fireballs[j].direction = 1;
+                }
+                sword.nombreFireballs = 2;
+                run.Frames(1);
+                Assert.Equal(0, sword.nombreFireballs);
+                Assert.Equal(0, run.Jeu.nombreMonstres);
+            });
+        }
+
+        [Fact]
+        public void AShotOrAPlatformMovedIntoARemovedOnesPlaceMovesOnInThatFrameWithItsOwnSize()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                Projectiles shots = run.Field<Projectiles>("projectilesAction");
+                Projectiles[] shot = run.Field<Projectiles[]>("projectiles");
+                shot[0].x = 300; shot[0].y = 13 * 32; // in the ground, where it ends
+                shot[0].w = shot[0].h = 16;
+                shot[1].x = 400; shot[1].y = 8 * 32; // in the air
+                shot[1].w = shot[1].h = 8;
+                shot[0].type = shot[1].type = 1;
+                shot[0].direction = shot[1].direction = 0;
+                shots.nombreBullets = 2;
+                Plateformes[] plateformes = run.Field<Plateformes[]>("plateformes");
+                Plateformes.initPlateforme(run.Jeu, plateformes, 80 * 32, 5 * 32, 1); // off the screen, where it ends
+                Plateformes.initPlateforme(run.Jeu, plateformes, 5 * 32, 5 * 32, 1);
+                run.Frames(1);
+                Assert.Equal(1, shots.nombreBullets);
+                Assert.Equal(new[] { 400 - 4, 8, 8 }, new[] { shot[0].x, shot[0].w, shot[0].h });
+                Assert.Equal(1, run.Jeu.nombrePlateformes);
+                Assert.Equal(5 * 32 - 2, plateformes[1].x); // its type moves left first
             });
         }
 
