@@ -660,9 +660,9 @@ namespace Calbedex
                     x = (int)(spikeball.x) / 32;
                     y = (int)(spikeball.y) / 32;
                     if (y < 0) { y = 1; }
-                    if (y > 100) { y = 100; }
+                    if (y > 99) { y = 99; }
                     if (x < 0) { x = 1; }
-                    if (x > 150) { x = 150; }
+                    if (x > 149) { x = 149; }
 
                     if (tile[y, x] > 81)
                     {
@@ -693,9 +693,9 @@ namespace Calbedex
                     x = (int)(spikeball.x) / 32;
                     y = (int)(spikeball.y + spikeball.h - 1) / 32;
                     if (y < 0) { y = 1; }
-                    if (y > 100) { y = 100; }
+                    if (y > 99) { y = 99; }
                     if (x < 0) { x = 1; }
-                    if (x > 150) { x = 150; }
+                    if (x > 149) { x = 149; }
 
                     if (tile[y, x] > 81)
                     {
@@ -751,9 +751,9 @@ namespace Calbedex
                 x = bullet.x / 32;
                 y = (bullet.y + bullet.h - 1) / 32;
                 if (y < 0) { y = 1; }
-                if (y > 100) { y = 100; }
+                if (y > 99) { y = 99; }
                 if (x < 0) { x = 1; }
-                if (x > 150) { x = 150; }
+                if (x > 149) { x = 149; }
 
                 if (tile[y, x] > 81)
                 {
@@ -791,9 +791,9 @@ namespace Calbedex
                     x = (int)(saws.x) / 32;
                     y = (int)(saws.y) / 32;
                     if (y < 0) { y = 1; }
-                    if (y > 100) { y = 100; }
+                    if (y > 99) { y = 99; }
                     if (x < 0) { x = 1; }
-                    if (x > 150) { x = 150; }
+                    if (x > 149) { x = 149; }
 
                     if (tile2[y, x] > 81)
                     {
@@ -827,9 +827,9 @@ namespace Calbedex
                     x = (int)(saws.x) / 32;
                     y = (int)(saws.y + saws.h - 1) / 32;
                     if (y < 0) { y = 1; }
-                    if (y > 100) { y = 100; }
+                    if (y > 99) { y = 99; }
                     if (x < 0) { x = 1; }
-                    if (x > 150) { x = 150; }
+                    if (x > 149) { x = 149; }
 
                     if (tile2[y, x] > 81)
                     {
