@@ -19,7 +19,7 @@ namespace Calbedex
         public int direction;
         public int w;
         public int h;
-        public float rotation; // the rotation angle, in radians
+        public float rotation; // the rotation angle, in degrees
 
 
         public Saw()
@@ -119,7 +119,7 @@ namespace Calbedex
             for (int c = 1; c <= jeu.nombreSaws; c++)
             {
                 Rectangle source = new Rectangle(0, 0, saws[c].w, saws[c].h);
-                spriteBatch.Draw(jeu.saw, new Vector2((saws[c].x + saws[c].w/2)  - Map.startX ,(saws[c].y + saws[c].h/2) - Map.startY), source, Color.White, saws[c].rotation, new Vector2(saws[c].w/2,saws[c].h/2), 1.0f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(jeu.saw, new Vector2((saws[c].x + saws[c].w/2)  - Map.startX ,(saws[c].y + saws[c].h/2) - Map.startY), source, Color.White, MathHelper.ToRadians(saws[c].rotation), new Vector2(saws[c].w/2,saws[c].h/2), 1.0f, SpriteEffects.None, 0f);
                 saws[c].rotation += 30f;
                 if (saws[c].rotation >= 360f) { saws[c].rotation = 0;} 
                 

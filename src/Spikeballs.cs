@@ -117,7 +117,7 @@ namespace Calbedex
             for (int i = 1; i <= jeu.nombreSpikeballs; i++)
             {
                 Rectangle rect = new Rectangle(0, 0, spikeball[i].w, spikeball[i].h);
-                spriteBatch.Draw(jeu.spikeball, new Vector2(spikeball[i].x + spikeball[i].w / 2 - Map.startX, spikeball[i].y + spikeball[i].h / 2 - Map.startY), rect, Color.White, spikeball[i].rotation, new Vector2(spikeball[i].w / 2, spikeball[i].h / 2), 1f, SpriteEffects.None, 0);
+                spriteBatch.Draw(jeu.spikeball, new Vector2(spikeball[i].x + spikeball[i].w / 2 - Map.startX, spikeball[i].y + spikeball[i].h / 2 - Map.startY), rect, Color.White, MathHelper.ToRadians(spikeball[i].rotation), new Vector2(spikeball[i].w / 2, spikeball[i].h / 2), 1f, SpriteEffects.None, 0);
                 spikeball[i].rotation += 30;
                 if (spikeball[i].rotation >= 360f) spikeball[i].rotation = 0;
             }
