@@ -75,7 +75,7 @@ namespace Calbedex
                     {
                         // deactivate the sprite
                         active = 0;
-                        
+                        return;
                     }
                 }
 
