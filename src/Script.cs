@@ -523,12 +523,12 @@ namespace Calbedex
 
         public void doScript12(Input input, Gestion jeu, ContentManager content, Particles explosion, GameTime gameTime,GameObject player)
         {
-            if (scriptEtape == 1)
+            if (scriptEtape == 0)
             {
                 Map.AddTile(14, 12, 1, 186);
                 scriptEtape++;
             }
-            if (scriptEtape < 60)
+            else if (scriptEtape < 60)
             {
                 input.right = true;
                 scriptEtape++;
@@ -1542,7 +1542,8 @@ namespace Calbedex
                 {
                     jeu.onDialog = true;
                     jeu.drawDialog = true;
-                    jeu.dialogNumber = 37; scriptEtape++;
+                    jeu.dialogNumber = 37;
+                    jeu.dialogHead = 0; scriptEtape++;
                 }
                 else if (scriptEtape == 17)
                 {

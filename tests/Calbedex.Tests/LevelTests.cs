@@ -65,6 +65,34 @@ namespace Calbedex.Tests
         }
 
         [Fact]
+        public void Scene12PlacesItsCharacterOnItsFirstFrameAndScene29ShowsDialogue37WithNoHead()
+        {
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                Gestion jeu = run.Jeu;
+                int characters = jeu.nombrePNJ;
+                jeu.scriptnumber = 12;
+                jeu.onScript = true;
+                run.Frames(1);
+                Assert.True(Map.tile[12, 14] == 186 || jeu.nombrePNJ == characters + 1, "the character's tile, or the character it gave");
+            });
+            GameRun.Play(run =>
+            {
+                run.StartLevel1();
+                Gestion jeu = run.Jeu;
+                jeu.scriptnumber = jeu.scriptnumberMax = 29;
+                jeu.onScript = true;
+                for (int i = 0; !(jeu.onDialog && jeu.dialogNumber == 37); i++)
+                {
+                    if (jeu.onDialog) run.Press(StandInGamePad.A); else run.Frames(1);
+                    if (i == 200) throw new System.TimeoutException("no dialogue 37");
+                }
+                Assert.Equal(0, jeu.dialogHead); // as scene 23 shows it
+            });
+        }
+
+        [Fact]
         public void RightOfLevel1IsLevel2AndLeftOfLevel2IsLevel1()
         {
             GameRun.Play(run =>
